@@ -1,0 +1,569 @@
+using System;
+using System.Linq;
+using Binder;
+using Binder.ZALRONORDirect;
+using Binder.Converter;
+using Binder.ZALRONORDirect.Converter;
+using System.Windows.Forms;
+using Binder.XML.Option;
+using Binder.ZALRONOR.FTP;
+using System.Xml.Serialization;
+using Binder.LogFile;
+using Binder.ProgramWeek.Converter;
+using Binder.Converter.Strings;
+using Binder.Arrays;
+using Binder.FileIO;
+using Binder.FileIO.Forms;
+using Binder.Ini.LowLevel;
+using Binder.ValueTypes;
+
+namespace Binder.ProgramWeek.FileIO
+{
+   internal class BProgramWeekFileIO
+   {
+      //************************************************************************
+      public delegate void MessageEventDelegate(string strMessage);
+
+      //************************************************************************
+      public static event MessageEventDelegate EventMessage;
+
+      //************************************************************************
+      public enum enProgInfoIniKeys
+      {
+         Track,
+         ChamberTyp
+      }
+
+      //************************************************************************
+      public const string strFileExtensionProgWeekZip = "wpz";
+      public const string strFileCANIDH_InfosIni = "CANIDH_Infos.ini";
+      public readonly string strProgPathDefault;
+
+      //************************************************************************
+      /// <summary>
+      /// ThrowEventMessage
+      /// </summary>
+      /// <param name="strMessage"></param>
+      //************************************************************************
+      private void ThrowEventMessage(string strMessage)
+      {
+         if (EventMessage != null)
+            EventMessage(strMessage);
+      }
+
+      private BFileIO bf;
+
+      //************************************************************************
+      /// <summary>
+      /// BProgramWeekFileIO
+      /// </summary>
+      //************************************************************************
+      public BProgramWeekFileIO()
+      {
+         // actual Path
+         strProgPathDefault = BFileIO.GetExePath + System.IO.Path.DirectorySeparatorChar + "Programs";
+
+         // fileIO
+         this.bf = new BFileIO();
+
+         // create events
+         this.bf.EventMessage += new BFileIO.MessageEventDelegate(ThrowEventMessage);
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// GetParameterFile
+      /// </summary>
+      /// <param name="i32CANID"></param>
+      /// <param name="strPathFilesWpg"></param>
+      /// <returns></returns>
+      //************************************************************************
+      public string[][] GetParameterFile(int i32CANID, string[] strPathFilesWpg)
+      {
+         // find file for CANID
+         int i32Index = BArrays.FindFirstStringPartinStringArray(BBCWDirectConverter.CANIDInt32ToString(i32CANID), strPathFilesWpg);
+         if (i32Index >= 0)
+         {
+            string strPathParameterFile = strPathFilesWpg[i32Index];
+
+            // read file
+            // exists in a temp path
+            string strParameterFile = this.bf.ReadFileText(strPathParameterFile, true, false);
+            if (!string.IsNullOrEmpty(strParameterFile))
+            {
+               // convert 2D array
+               return BConverterStrings.ConvertStringTo2DStringArray(strParameterFile, "\r\n", "\t"); ;
+            }
+         }
+         return null;
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// GetProgramProgInfosViaLocalFiles
+      /// </summary>
+      /// <param name="strPathLocal"></param>
+      /// <returns></returns>
+      //************************************************************************
+      public BProgramWeek.stProgWeekInfos GetProgramProgInfosViaLocalFiles(string strPathLocal)
+      {
+         BProgramWeek.stProgWeekInfos pwi = BProgramWeek.stProgInfosDefault;
+
+         // check input
+         if (string.IsNullOrEmpty(strPathLocal))
+         {
+            strPathLocal = string.Empty;
+         }
+         else
+         {
+            // save path of original file
+            pwi.strPathLocalFileUserZip = strPathLocal;
+
+            // unzip
+            pwi.strPathLocalTemp[0] = new BProgramWeekFileIO().FileUnzip(pwi.strPathLocalFileUserZip);
+            if (!string.IsNullOrEmpty(pwi.strPathLocalTemp[0]))
+            {
+               // look for an APTCOM.INI
+               string strAPTCOMIni = BFileIO.PathCombine(pwi.strPathLocalTemp[0], "APTCOM.ini");
+               if (this.bf.CheckIfFileExists(strAPTCOMIni))
+               {
+                  // APTCOM.ini exists
+                  pwi.strPathLocalTemp[4] = strAPTCOMIni;
+
+                  // chambertype
+                  pwi.strControllertype = new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[4], "APTCOM_CONFIG", "Controllertype");
+                  if (!string.IsNullOrEmpty(pwi.strControllertype))
+                  {
+                     // user programmable
+                     pwi.blProgramController = BConverter.ConvertString<bool>(new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[4], "APTCOM_CONFIG", "ProgramController"));
+                     if (pwi.blProgramController)
+                     {
+                        // Chambertype
+                        pwi.strChamberTyp = new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[4], "APTCOM_CONFIG", "Chambertype");
+                        if (!string.IsNullOrEmpty(pwi.strChamberTyp))
+                        {
+                           // Program.ini
+                           pwi.strPathLocalTemp[3] = System.IO.Path.Combine(pwi.strPathLocalTemp[0], "Program" + ".ini");
+
+                           // CANIDs in Parameter
+                           int[] i32CANIDs = BProgramWeek.GetCANIDsParameter(pwi.strPathLocalTemp[3]);
+                           if ((i32CANIDs != null) && (i32CANIDs.Length > 0))
+                           {
+                              // Setup empty ProgramWeekInfo Array
+                              pwi.stCANIDInfoParameter = BBCWDirect.stCANIDInfoNew(i32CANIDs.Length);
+
+                              // enter all CANIDs
+                              for (int i = 0; i < pwi.stCANIDInfoParameter.Length; i++)
+                              {
+                                 pwi.stCANIDInfoParameter[i].i32CANID = i32CANIDs[i];
+                              }
+
+                              //*************************************************
+                              // number of tracks / CANID for Tracks
+                              pwi.stCANIDInfoTracks = BBCWDirect.stCANIDInfoNew();
+                              pwi.stCANIDInfoTracks.i32CANID = BProgramWeek.GetCANIDTracks(pwi.strPathLocalTemp[3]);
+
+                              //*************************************************
+                              // CANIDH_Infos.ini file
+                              pwi.strPathLocalTemp[2] = BFileIO.PathCombine(pwi.strPathLocalTemp[0], strFileCANIDH_InfosIni);
+                              if (!GetCANDInfos(pwi.strPathLocalTemp[2], ref pwi.stCANIDInfoParameter, ref pwi.stCANIDInfoTracks))
+                              {
+                                 // infos not included
+                                 // find Files of path
+                                 string[] strFiles = bf.GetFilesOfPath(pwi.strPathLocalTemp[0], "*.wpg");
+                                 if ((strFiles != null) && (strFiles.Length == pwi.stCANIDInfoParameter.Length))
+                                 {
+                                    pwi.strPathLocalTempWPGFiles = new string[pwi.stCANIDInfoParameter.Length];
+
+                                    bool blAllFound = true;
+                                    for (int i = 0; i < strFiles.Length; i++)
+                                    {
+                                       // find CANID
+                                       int i32Index = BArrays.FindFirstStringPartinStringArray(BBCWDirectConverter.CANIDInt32ToString(pwi.stCANIDInfoParameter[i].i32CANID), strFiles);
+                                       if (i32Index < 0)
+                                       {
+                                          blAllFound = false;
+                                          break;
+                                       }
+
+                                       // store
+                                       pwi.strPathLocalTempWPGFiles[i] = strFiles[i32Index];
+                                    }
+
+                                    if (blAllFound)
+                                    {
+                                       //************************************************
+                                       // read program name
+                                       pwi.strProgName = GetProgName(pwi.strPathLocalTemp[0]);
+                                       if (string.IsNullOrEmpty(pwi.strProgName))
+                                          pwi.strProgName = "WeekProgram";
+
+                                       //************************************************
+                                       // get first programming line from all values
+                                       pwi.stNewLine = BProgramWeek.GetProgramStepNewLine(pwi.stCANIDInfoParameter, pwi.stCANIDInfoTracks);
+
+                                       //************************************************
+                                       // DATA valid
+                                       ThrowEventMessage("Open program done and OK");
+                                       return pwi;
+                                    }
+                                 }
+                              }
+                           }
+                        }
+                     }
+                  }
+               }
+            }
+         }
+
+         // there is some wrong :(
+         ThrowEventMessage("Open program faild");
+         new BLogFile().LogEvents("Open program faild " + strPathLocal);
+         return BProgramWeek.stProgInfosDefault;
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// GetCANDInfos
+      /// </summary>
+      /// <param name="strPathCANIDH_InfosIni"></param>
+      /// <param name="stCANIDInfoParameter"></param>
+      /// <param name="stCANIDInfoTracks"></param>
+      /// <returns></returns>
+      //************************************************************************
+      private bool GetCANDInfos(string strPathCANIDH_InfosIni, ref BBCWDirect.stCANIDInfo[] stCANIDInfoParameter, ref BBCWDirect.stCANIDInfo stCANIDInfoTracks)
+      {
+         if (stCANIDInfoParameter == null)
+            return true;
+
+         if (stCANIDInfoParameter.Length == 0)
+            return true;
+
+         for (int i = 0; i < stCANIDInfoParameter.Length; i++ )
+         {
+            if(GetCANIDInfosFromCANIDH_InfosIniFile(strPathCANIDH_InfosIni, out stCANIDInfoParameter[i], stCANIDInfoParameter[i].i32CANID))
+               return true;
+         }
+
+         if (GetCANIDInfosFromCANIDH_InfosIniFile(strPathCANIDH_InfosIni, out stCANIDInfoTracks, stCANIDInfoTracks.i32CANID))
+            return true;
+
+         return false;
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// GetCANIDInfosFromCANIDH_InfosIniFile
+      /// </summary>
+      /// <param name="strPathCANIDH_InfosIni"></param>
+      /// <param name="stCANIDInfoParameter"></param>
+      /// <param name="i32CANID"></param>
+      /// <returns></returns>
+      //************************************************************************
+      private bool GetCANIDInfosFromCANIDH_InfosIniFile(string strPathCANIDH_InfosIni, out BBCWDirect.stCANIDInfo stCANIDInfoParameter, int i32CANID)
+      {
+         stCANIDInfoParameter = BProgramWeek.ReadCANIDIni(strPathCANIDH_InfosIni, i32CANID);
+         return false;
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// GetProgName
+      /// </summary>
+      /// <param name="strPathLocal"></param>
+      /// <returns></returns>
+      //************************************************************************
+      private string GetProgName(string strPathLocal)
+      {
+         string[] strProgName = this.bf.GetFilesOfPath(strPathLocal, "ProgName.txt");
+         if(strProgName == null)
+            return null;
+
+         if(strProgName.Length == 0)
+            return null;
+
+
+         return bf.ReadFileText(strProgName[0], true, true);
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// FileUnzip
+      /// </summary>
+      /// <param name="strFilePathZip"></param>
+      /// <returns></returns>
+      //************************************************************************
+      public string FileUnzip(string strFilePathZip)
+      {
+         // extracted files
+         string[] strPathZip;
+         if (new Binder.SevenZip.BSevenZip().ZipGetFilesWithFullPath(strFilePathZip, BFileIO.GetTempPathRandom, out strPathZip))
+            return null;
+
+         // no files
+         if (strPathZip == null)
+            return null;
+
+         // no files
+         if (strPathZip.Length == 0)
+            return null;
+
+         // path empty
+         if (string.IsNullOrEmpty(strPathZip[0]))
+            return null;
+
+         // check if exists
+         if (!System.IO.Directory.Exists(strPathZip[0]))
+            return null;
+
+         return strPathZip[0];
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// ProgInfoStrut2CANIDH_InfosIni
+      /// </summary>
+      /// <param name="pwi"></param>
+      /// <returns></returns>
+      //************************************************************************
+      public string ProgInfoStrut2CANIDH_InfosIni(BProgramWeek.stProgWeekInfos pwi)
+      {
+         string strPathCANIDH_InfosININew = BFileIO.PathCombine(BFileIO.GetTempPathRandom, strFileCANIDH_InfosIni);
+
+         // delete file if it exists
+         bf.DeleteFile(strPathCANIDH_InfosININew, false, false);
+
+         // create file
+         bf.FileCreateIncludingPath(strPathCANIDH_InfosININew);
+
+         // write File
+         BIniLowLevel bil = new BIniLowLevel();
+
+         // chamber TYP 
+         bil.WriteValue(strPathCANIDH_InfosININew, strFileCANIDH_InfosIni, enProgInfoIniKeys.ChamberTyp.ToString(), pwi.strChamberTyp);
+
+         // write Tracks
+         if (pwi.blTracks != null)
+            for (int i = 0; i < pwi.blTracks.Length; i++)
+            {
+               // write CANIDs
+               bil.WriteValue(strPathCANIDH_InfosININew, strFileCANIDH_InfosIni, enProgInfoIniKeys.Track.ToString() + i.ToString(), pwi.blTracks[i].ToString());
+            }
+
+         // write Parameter
+         if (pwi.stCANIDInfoParameter != null)
+            for (int i = 0; i < pwi.stCANIDInfoParameter.Length; i++)
+            {
+               // write CANIDs
+               Write2CANIDInfo2File(strPathCANIDH_InfosININew, pwi.stCANIDInfoParameter[i]);
+            }
+
+         // write tracks CANID 
+         if (pwi.stCANIDInfoTracks.i32CANID != -1)
+         {
+            Write2CANIDInfo2File(strPathCANIDH_InfosININew, pwi.stCANIDInfoTracks);
+         }
+
+         // return path
+         return strPathCANIDH_InfosININew;
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// Write2CANIDInfo2File
+      /// </summary>
+      /// <param name="strPathIni"></param>
+      /// <param name="st"></param>
+      /// <returns></returns>
+      //************************************************************************
+      private bool Write2CANIDInfo2File(string strPathIni, BBCWDirect.stCANIDInfo st)
+      {
+         BIniLowLevel bil = new BIniLowLevel();
+
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.ValueTyp.ToString(), BValueTypes.GetCANIDValueTypeString(Convert.ToInt32(st.enValueTyp)));
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.NodeTyp.ToString(), st.strNodeTyp);
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.ValueName.ToString(), st.strValueName);
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.Accesslevel.ToString(), st.i32AccessLevel.ToString());
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.Access.ToString(), st.enAccessRW.ToString());
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.TextDE.ToString(), st.strTextDE);
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.TextEN.ToString(), st.strTextEN);
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.TextFR.ToString(), st.strTextFR);
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.StdValue.ToString(), st.strValue);
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.LimitHigh.ToString(), st.strLimitHigh);
+         bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.LimitLow.ToString(), st.strLimitLow);
+         return bil.WriteValue(strPathIni, BBCWDirectConverter.CANIDInt32ToString(st.i32CANID), BBCWFTP.enCANIDIniKeys.Unit.ToString(), Convert.ToInt32(st.enUnit).ToString());
+
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// FileOpen
+      /// </summary>
+      /// <returns></returns>
+      //************************************************************************
+      public string FileOpen()
+      {
+         // get last path
+         BXMLOption xmlOption = new BXMLOption();
+         string strPath = xmlOption.GetValue<string>(BXMLOption.enValue.strPathProgPCLastUsed);
+         strPath = bf.CheckIfDirectoryExists(strPath, strProgPathDefault, true);
+
+         // message window
+         string strPathFile = new BFileIOForms().FileOpenWindow("Select Week Program", strPath, strFileExtensionProgWeekZip, "Week Program File", "*." + strFileExtensionProgWeekZip);
+         if (string.IsNullOrEmpty(strPathFile))
+            return null;
+
+         if (!System.IO.File.Exists(strPathFile))
+            return null;
+
+         return strPathFile;
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// BuildZipWtz
+      /// </summary>
+      /// <param name="stpwi"></param>
+      /// <param name="strTable"></param>
+      /// <returns></returns>
+      //************************************************************************
+      public string BuildZipWtz(BProgramWeek.stProgWeekInfos stpwi, string[][][] strTable)
+      {
+         // create a temp dir
+         BFileIO bf = new BFileIO();
+         stpwi.strPathLocalTemp[0] = System.IO.Path.Combine(BFileIO.GetTempPathRandom, stpwi.strProgName);
+         if (bf.CreateDirectory(stpwi.strPathLocalTemp[0], true, true) == null)
+            return null;
+
+         // copy all files in the temp path
+         bf.CopyFile(stpwi.strPathLocalTemp[2], stpwi.strPathLocalTemp[0], true);
+         bf.CopyFile(stpwi.strPathLocalTemp[4], stpwi.strPathLocalTemp[0], true);
+         bf.CopyFile(stpwi.strPathLocalTemp[3], stpwi.strPathLocalTemp[0], true);
+
+         // ProgName.txt
+         if (bf.WriteTextFile(BFileIO.PathCombine(stpwi.strPathLocalTemp[0], "ProgName.txt"), stpwi.strProgName, false, true))
+            return null;
+
+         // clear temp internal files we don't need with program
+         stpwi.strPathLocalTempWPGFiles = new string[stpwi.stCANIDInfoParameter.Length];
+
+         // write parameter files
+         for (int i = 0; i < strTable.Length; i++)
+         {
+            string strFileText = BProgramWeekConverter.ConvertListViewTableArray2WpgFileText(stpwi.stCANIDInfoParameter[i], strTable[i]);
+            stpwi.strPathLocalTempWPGFiles[i] = BFileIO.PathCombine(stpwi.strPathLocalTemp[0], ConvertCANID2FileNameWpg(stpwi.stCANIDInfoParameter[i].i32CANID));
+            this.bf.WriteTextFile(stpwi.strPathLocalTempWPGFiles[i], strFileText, false, true);
+         }
+
+         // zip
+         stpwi.strPathLocalTemp[1] = BFileIO.PathCombine(BFileIO.GetTempPathRandom, stpwi.strProgName + "." + BProgramWeekFileIO.strFileExtensionProgWeekZip);
+         new Binder.SevenZip.BSevenZip().ZipBuildOfDirectory(stpwi.strPathLocalTemp[0], stpwi.strPathLocalTemp[1]);
+
+         return stpwi.strPathLocalTemp[1];
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// DeleteTempFilesAll
+      /// </summary>
+      /// <param name="strTemp"></param>
+      /// <param name="strTempWpg"></param>
+      //************************************************************************
+      public void DeleteTempFilesAll(string[] strTemp, string[] strTempWpg)
+      {
+         bf.DeleteFileList(strTemp, true);
+         bf.DeleteFileList(strTempWpg, true);
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// ConvertCANID2FileNameWpg
+      /// </summary>
+      /// <param name="i32CANID"></param>
+      /// <returns></returns>
+      //************************************************************************
+      public string ConvertCANID2FileNameWpg(int i32CANID)
+      {
+         return BBCWDirectConverter.CANIDInt32ToString(i32CANID) + ".wpg";
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// SelectProgramSavePathAndName
+      /// </summary>
+      /// <param name="strProgName"></param>
+      /// <param name="strPathFileDest"></param>
+      /// <returns></returns>
+      //************************************************************************
+      public string SelectProgramSavePathAndName(ref string strProgName, out string strPathFileDest)
+      {
+         // get last path
+         BXMLOption xmlOption = new BXMLOption();
+         string strPath = xmlOption.GetValue<string>(BXMLOption.enValue.strPathProgPCLastUsed);
+         strPath = bf.CheckIfDirectoryExists(strPath, strProgPathDefault, true);
+
+         // check if some name is given
+         if (string.IsNullOrEmpty(strProgName))
+            strProgName = xmlOption.GetValue<string>(BXMLOption.enValue.strProgNameDefault);
+
+         // message window
+         strPathFileDest = null;
+         strPathFileDest = new BFileIOForms().FileSaveWindow("Save Week Program", strPath, strProgName, strFileExtensionProgWeekZip, "Week Program File", "*." + strFileExtensionProgWeekZip);
+         if (string.IsNullOrEmpty(strPathFileDest))
+            return null;
+
+         // delete file
+         if (bf.CheckIfFileExists(strPathFileDest))
+         {
+            if (bf.DeleteFile(strPathFileDest, true))
+               return null;
+         }
+
+         if (!strPathFileDest.EndsWith(strFileExtensionProgWeekZip))
+            strPathFileDest += "." + strFileExtensionProgWeekZip;
+
+         // new path
+         string strPathNew = BFileIO.GetPathOfFile(strPathFileDest);
+         if (string.IsNullOrEmpty(strPathNew))
+            return null;
+
+         if (!System.IO.Directory.Exists(strPathNew))
+            return null;
+
+         // get new name
+         strProgName = BFileIO.GetFileName(strPathFileDest, strProgName, true);
+
+         return strPathNew;
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// FileSave
+      /// </summary>
+      /// <param name="strPathLocalTmpZip"></param>
+      /// <param name="strPathDest"></param>
+      /// <returns></returns>
+      //************************************************************************
+      public bool FileSave(string strPathLocalTmpZip, string strPathDest)
+      {
+         // check input
+         if (string.IsNullOrEmpty(strPathLocalTmpZip) || string.IsNullOrEmpty(strPathDest))
+            return true;
+
+         // source file missing
+         if (!bf.CheckIfFileExists(strPathLocalTmpZip))
+            return true;
+
+         // copy to destination
+         bf.CopyFile(strPathLocalTmpZip, strPathDest, null, true, false);
+
+         // remember last path
+         if (bf.CheckIfDirectoryExists(strPathDest))
+            new BXMLOption().SetValue<string>(BXMLOption.enValue.strPathProgPCLastUsed, strPathDest);
+
+         return false;
+      }
+      //ENDCLASS
+   }
+}
