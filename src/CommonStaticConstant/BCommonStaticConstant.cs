@@ -21,7 +21,7 @@ namespace Binder.CommonStaticConstant
             {
                 string r = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
                 if (r == null) return null;
-                return r.Replace(@"file:\",string.Empty);
+                return r.Replace(@"file:\",string.Empty).Replace("file:", string.Empty);
             }
 
         }

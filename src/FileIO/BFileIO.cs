@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using Microsoft.Win32;
-using Binder.GenericValues;
 using System.Reflection;
 using System.Diagnostics;
 using System.Threading;
@@ -114,7 +113,7 @@ namespace Binder.FileIO
 				{
 					return null;
 				}
-				return strPath.Replace("file:\\", "");
+				return strPath.Replace("file:\\", "").Replace("file:", "");
 			}
 		}
 

@@ -81,7 +81,7 @@ namespace Binder.SevenZip
 				{
 					for (int i = 0; i < strDirs.Length; i++)
 					{
-						mfIO.CopyDirectory(strDirs[i], strPathDestination, null, true, BFileIO.enHandleExistingDestinationFiles.OverWrite);
+						mfIO.CopyDirectory(strDirs[i], strPathDestination, null, true, BFileIO.enHandleExistingDestinationFiles.Overwirte);
 						strListPathsBuild.Add(strPathDestination + Path.DirectorySeparatorChar + System.IO.Path.GetFileName(strDirs[i]));
 					}
 				}

@@ -143,7 +143,7 @@ namespace Binder.CMDBox.LowLevel
 
             if (st.strCommandLineArguments != null)
                 prCMD.StartInfo.Arguments = BArrays.ArrayString2StringLine(st.strCommandLineArguments, "", " ", "", true);
-            prCMD.StartInfo.FileName = st.strFilePath;
+            prCMD.StartInfo.FileName = st.strFilePath.Trim(chdoublequote);
             if (!blMultiStart)
             {
                 while (CheckForRunningProcessAndKillIfRunning(st.strFilePath))

@@ -13,7 +13,6 @@ using System.IO;
 
 using Binder.CommonStaticConstant;
 using Binder.LogFile;
-using Binder.ListValidator;
 using Binder.XML.LowLevel;
 using Binder.Converter;
 
