@@ -569,9 +569,10 @@ namespace Binder.ProgramWeek
                 return true;
             }
 
-            //Copy files to FTP slot iProgramNo
+            //Copy files to FTP slot iProgramNo: the tables as shown
             stProgInfo.strProgName = strProgNameNew;
             strProgName = strProgNameNew;
+            stProgInfo.strPathLocalTempWPGFiles = new Binder.ProgramWeek.FileIO.BProgramWeekFileIO().WriteWpgFiles(stProgInfo, strTable, Binder.FileIO.BFileIO.GetTempPathRandom);
             return new Binder.ProgramWeek.FTP.BProgramWeekFTP().ProgramCopyFilsToSlot(stFTPDevice, stProgInfo, iProgramNo);
         }
 

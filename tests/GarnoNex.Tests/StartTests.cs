@@ -14,10 +14,7 @@ namespace GarnoNex.Tests
         [Fact]
         public void MainWindowStartsWritesOptionsAndExits()
         {
-            fBMain f = new fBMain();
-            f.Show();
-            ToolStripStatusLabel tssMessage = Ui.Field<ToolStripStatusLabel>(f, "tssMessage");
-            Ui.WaitFor(() => tssMessage.Text == "Started");
+            fBMain f = Ui.NewMain();
 
             Assert.Equal("ZALRONOR Week Program Editor  V 1.0.0.0", f.Text);
             string strMenus = "";

@@ -13,9 +13,7 @@ namespace GarnoNex.Tests
     {
         internal static fBMain ShowWithTables(out ListView[] lvParameter)
         {
-            fBMain f = new fBMain();
-            f.Show();
-            Ui.WaitFor(() => Ui.Field<ToolStripStatusLabel>(f, "tssMessage").Text == "Started");
+            fBMain f = Ui.NewMain();
 
             BProgramWeek.stProgWeekInfos stProgInfos = BProgramWeek.stProgInfosDefault;
             stProgInfos.blProgramController = true;
@@ -55,7 +53,7 @@ namespace GarnoNex.Tests
             string[][][] strTable = BMainMethodes.ConvertListViewItems2StringArray(lvParameter);
             Assert.Equal(2, strTable[0].Length);
             Assert.Single(strTable[1]);
-            f.Close();
+            Ui.Field<ToolStripMenuItem>(f, "tsmFileExit").PerformClick();
         }
     }
 }

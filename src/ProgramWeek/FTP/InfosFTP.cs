@@ -161,6 +161,7 @@ namespace Binder.ProgramWeek.FTP
 					{
 					return null;
 					}
+				Array.Sort(strProgDirs); // the slot's number is its index: Windows lists folders sorted, Mono as stored
 				strProgNames= new string[strProgDirs.Length];
 				for (int i= 0; i <strProgDirs.Length ; i++)
 					{

@@ -445,22 +445,38 @@ namespace Binder.ProgramWeek.FileIO
          if (bf.WriteTextFile(BFileIO.PathCombine(stpwi.strPathLocalTemp[0], "ProgName.txt"), stpwi.strProgName, false, true))
             return null;
 
-         // clear temp internal files we don't need with program
-         stpwi.strPathLocalTempWPGFiles = new string[stpwi.stCANIDInfoParameter.Length];
-
          // write parameter files
-         for (int i = 0; i < strTable.Length; i++)
-         {
-            string strFileText = BProgramWeekConverter.ConvertListViewTableArray2WpgFileText(stpwi.stCANIDInfoParameter[i], strTable[i]);
-            stpwi.strPathLocalTempWPGFiles[i] = BFileIO.PathCombine(stpwi.strPathLocalTemp[0], ConvertCANID2FileNameWpg(stpwi.stCANIDInfoParameter[i].i32CANID));
-            this.bf.WriteTextFile(stpwi.strPathLocalTempWPGFiles[i], strFileText, false, true);
-         }
+         stpwi.strPathLocalTempWPGFiles = WriteWpgFiles(stpwi, strTable, stpwi.strPathLocalTemp[0]);
 
          // zip
          stpwi.strPathLocalTemp[1] = BFileIO.PathCombine(BFileIO.GetTempPathRandom, stpwi.strProgName + "." + BProgramWeekFileIO.strFileExtensionProgWeekZip);
          new Binder.SevenZip.BSevenZip().ZipBuildOfDirectory(stpwi.strPathLocalTemp[0], stpwi.strPathLocalTemp[1]);
 
          return stpwi.strPathLocalTemp[1];
+      }
+
+      //************************************************************************
+      /// <summary>
+      /// WriteWpgFiles: one wpg file per parameter table into strPath
+      /// </summary>
+      /// <param name="stpwi"></param>
+      /// <param name="strTable"></param>
+      /// <param name="strPath"></param>
+      /// <returns>the paths of the wpg files</returns>
+      //************************************************************************
+      public string[] WriteWpgFiles(BProgramWeek.stProgWeekInfos stpwi, string[][][] strTable, string strPath)
+      {
+         // clear temp internal files we don't need with program
+         string[] strPathWpgFiles = new string[stpwi.stCANIDInfoParameter.Length];
+
+         for (int i = 0; i < strTable.Length; i++)
+         {
+            string strFileText = BProgramWeekConverter.ConvertListViewTableArray2WpgFileText(stpwi.stCANIDInfoParameter[i], strTable[i]);
+            strPathWpgFiles[i] = BFileIO.PathCombine(strPath, ConvertCANID2FileNameWpg(stpwi.stCANIDInfoParameter[i].i32CANID));
+            this.bf.WriteTextFile(strPathWpgFiles[i], strFileText, false, true);
+         }
+
+         return strPathWpgFiles;
       }
 
       //************************************************************************
