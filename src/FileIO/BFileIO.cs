@@ -25,7 +25,7 @@ namespace Binder.FileIO
 			}
 		}
 
-		public const string strPathSeperator = "\\";
+		public static readonly string strPathSeperator = Path.DirectorySeparatorChar.ToString();
 		public const string strCRLF = "\r\n";
 		public const char chTAB = '\t';
 		public static string strEndOffFile = "End Of File";

@@ -38,7 +38,7 @@ namespace Binder.Converter.Units
                 case (int)enUnitCANID.Temperature:
                     decimal dcValue =
                         Temperature(enTemperature.Kelvin, enTemperature.Celsius, Converter.BConverter.ConvertString<decimal>(strValue, -1M));
-                    if (dcValue > -1M) { strValue = Converter.BConverter.Convert2String<decimal>(dcValue, strValue, i32FloatPrecision); }
+                    if (dcValue > -1M - KelvinOffset) { strValue = Converter.BConverter.Convert2String<decimal>(dcValue, strValue, i32FloatPrecision); }
                     return false;
                 default: { new LogFile.BLogFile().LogEvents("Missing Unit Calculator in UnitCheckAndChange2UserView(...)"); return true; }
                 case (int)enUnitCANID.None:
