@@ -34,6 +34,6 @@ namespace Binder.CommonStaticConstant
         /// <summary>
         /// the default local path to all image files
         /// </summary>
-        public static readonly string strPathImageLocal = strPathInstRoot + "\\Images";    
+        public static readonly string strPathImageLocal = Path.Combine(strPathInstRoot, "Images");    
     }
 }

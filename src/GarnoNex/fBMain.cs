@@ -975,6 +975,7 @@ namespace GarnoNex
             else
             {
                 this.lvParameter = new ListView[i32Count];
+                this.tbParameter.Focus(); // else Mono moves the focus of a removed table onto the emptied tab control, which throws
                 this.tbParameter.TabPages.Clear();
 
                 for (int j = 0; j < i32Count; j++)

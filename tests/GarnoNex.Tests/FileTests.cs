@@ -65,7 +65,6 @@ namespace GarnoNex.Tests
             ListView[] lv;
             fBMain f = TableTests.ShowWithTables(out lv);
             DoubleClick(f, lv[0], 0);
-            string[] strBefore = Data.Cells(lv[0].Items[0]);
 
             string strTitle = null;
             using (new Ui.Answers(form =>
@@ -83,7 +82,7 @@ namespace GarnoNex.Tests
             Assert.Equal("Edit Line Number = 1", strTitle);
             Assert.Equal(new[] { "1", "180.00", "Saturday - Sunday", "18:30:00", "Inactive", "On", "Off", "Off" }, Data.Cells(lv[0].Items[0]));
 
-            strBefore = Data.Cells(lv[0].Items[0]);
+            string[] strBefore = Data.Cells(lv[0].Items[0]);
             using (new Ui.Answers(form => { Ui.Field<TextBox>(form, "tbValue").Text = "30"; return Ui.Press("Cancel")(form); }))
                 DoubleClick(f, lv[0], 0);
             Assert.Equal(strBefore, Data.Cells(lv[0].Items[0]));

@@ -78,6 +78,7 @@ namespace GarnoNex.Tests
             Assert.Equal(new[] { "1", "60.00", "Monday - Friday", "06:00:00", "Active", "", "", "" }, Data.Cells(Tables(f)[1].Items[0]));
             Assert.Equal("Workdays", Ui.Field<ToolStripStatusLabel>(f, "tssProgName").Text);
 
+            Tables(f)[0].Focus();
             Ui.Answers answers = new Ui.Answers(Ui.Press("OK", "Select Device"), Ui.Pick("Empty Slot 2"), Ui.Message("This program slot is empty"));
             Click(f, "tsmRemoteProgramGet");
             Ui.WaitFor(() => answers.Given == 3);

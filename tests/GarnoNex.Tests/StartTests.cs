@@ -26,6 +26,7 @@ namespace GarnoNex.Tests
             xml.Load(Path.Combine(Binder.CommonStaticConstant.BCommonStaticConstant.GetExePath, "GarnoNex.xml"));
             Assert.Equal("GarnoNex", xml.DocumentElement.Name);
             Assert.Equal("30", xml.SelectSingleNode("//Option/i32StepsPerProgramMaxCount").InnerText);
+            Assert.Equal(Path.Combine(Binder.CommonStaticConstant.BCommonStaticConstant.GetExePath, "Images", "Programeditor.ico"), xml.SelectSingleNode("//Option/strPathProgIcon").InnerText);
 
             Ui.Field<ToolStripMenuItem>(f, "tsmFileExit").PerformClick();
             Assert.True(f.IsDisposed);

@@ -38,8 +38,8 @@ namespace Binder.XML.Option
 		private static readonly string[] strValueDefault = { BCommonStaticConstant.GetExePath, 
 																	   "0",
 											 "WeekProgram",
-											 BCommonStaticConstant.GetExePath + @"\Programs",
-											 BCommonStaticConstant.strPathImageLocal + @"\Programeditor.ico",
+											 Path.Combine(BCommonStaticConstant.GetExePath, "Programs"),
+											 Path.Combine(BCommonStaticConstant.strPathImageLocal, "Programeditor.ico"),
 																	   "2",
 																	   "8",
 																	   "30" };
