@@ -24,7 +24,7 @@ namespace Binder.TCPIP.ARPWrapper
         {
             try
             {
-                string strIP = string.Join(".", strIPAddress.Trim().Split('.').Select(s => int.Parse(s).ToString()));
+                string strIP = Binder.TCPIP.UDPLowLevel.BTCPIPUDPLowLevel.IPAddressWithoutPadding(strIPAddress);
 
                 if (File.Exists(strPathARPTable))
                 {

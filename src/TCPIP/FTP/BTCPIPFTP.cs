@@ -169,12 +169,7 @@ namespace Binder.TCPIP.FTP
 
         private FtpWebRequest Request(stFTP st, string strRemotePath, string strMethod)
         {
-            // a leading zero would make an octet octal: "010.077.000.002" is 10.77.0.2
-            string strHost = st.strServer.Trim();
-            string[] strOctets = strHost.Split('.');
-            if (strOctets.Length == 4 && strOctets.All(s => s.Length > 0 && s.All(char.IsDigit)))
-                strHost = string.Join(".", strOctets.Select(s => int.Parse(s).ToString()));
-
+            string strHost = Binder.TCPIP.UDPLowLevel.BTCPIPUDPLowLevel.IPAddressWithoutPadding(st.strServer);
             FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + strHost + "/" + strRemotePath.TrimStart('/')));
             request.Method = strMethod;
             request.Credentials = new NetworkCredential(st.strUser, st.strPasswort);
