@@ -160,7 +160,7 @@ namespace GarnoNex.Tests
             BProgramWeek.stProgWeekInfos stOpened = fio.GetProgramProgInfosViaLocalFiles(Path.Combine(strSaveDir, "Night.wpz"));
             Assert.Equal("Night", stOpened.strProgName);
             Assert.Equal(new[] { "Temperature", "Humidity" }, stOpened.stCANIDInfoParameter.Select(p => p.strTextEN));
-            typeof(fBMain).GetField("stProgInfos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(f, stOpened);
+            Ui.SetField(f, "stProgInfos", stOpened);
             Ui.Call(f, "ParamterTabsInit", new object[] { stOpened.stCANIDInfoParameter });
             lv = Ui.Field<ListView[]>(f, "lvParameter");
             for (int i = 0; i < lv.Length; i++)

@@ -22,7 +22,7 @@ namespace GarnoNex.Tests
                 Data.Parameter(0x00010201, "Humidity", "50", "10", "98", 2) };
             stProgInfos.stCANIDInfoTracks = Data.Parameter(0x00010301, "Tracks", "0", "0", "7", 0);
             stProgInfos.stNewLine = BProgramWeek.GetProgramStepNewLine(stProgInfos.stCANIDInfoParameter, stProgInfos.stCANIDInfoTracks);
-            typeof(fBMain).GetField("stProgInfos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(f, stProgInfos);
+            Ui.SetField(f, "stProgInfos", stProgInfos);
             Ui.Call(f, "ParamterTabsInit", new object[] { stProgInfos.stCANIDInfoParameter });
             lvParameter = Ui.Field<ListView[]>(f, "lvParameter");
             return f;

@@ -32,6 +32,11 @@ namespace GarnoNex.Tests
             return (T)ob.GetType().GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(ob);
         }
 
+        public static void SetField(object ob, string strName, object value)
+        {
+            ob.GetType().GetField(strName, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ob, value);
+        }
+
         public static void Call(object ob, string strMethod, params object[] args)
         {
             ob.GetType().GetMethod(strMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ob, args);
