@@ -180,6 +180,11 @@ namespace GarnoNex
 
             this.ParamterTabsInit(stProgInfos.stCANIDInfoParameter);
 
+            if (stProgInfos.stCANIDInfoParameter == null)
+            {
+                return;
+            }
+
             for (int i = 0; i < stProgInfos.stCANIDInfoParameter.Length; i++)
             {
                 new BProgramWeekListViewAndTabs().AddLinesToTabs(ref lvParameter[i], stProgInfos.stCANIDInfoParameter[i], i, stProgInfos.strPathLocalTempWPGFiles);

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Binder.ProgramWeek;
 using Binder.ProgramWeek.Converter;
 using Binder.ProgramWeek.FileIO;
-using Binder.ProgramWeek.ListViewAndTabs;
 using Binder.XML.Option;
 using Xunit;
 
@@ -123,20 +122,10 @@ namespace GarnoNex.Tests
         }
 
         /// <summary>
-        /// File > Save's steps after its dialog, then File > Open's after its dialog.
+        /// File > Save's steps after its dialog, for the tables shown: the path of the saved Night.wpz.
         /// </summary>
-        [Fact]
-        public void SavedWpzOpensWithTheSameSteps()
+        private static string SaveNight(fBMain f, ListView[] lv)
         {
-            ListView[] lv;
-            fBMain f = TableTests.ShowWithTables(out lv);
-            DoubleClick(f, lv[0], 0);
-            DoubleClick(f, lv[0], 1);
-            lv[0].Items[1].SubItems[1].Text = "-10.50";
-            Ui.Field<TabControl>(f, "tbParameter").SelectedIndex = 1;
-            DoubleClick(f, lv[1], 0);
-            string[][][] strTable = BMainMethodes.ConvertListViewItems2StringArray(lv);
-
             BProgramWeek.stProgWeekInfos stpwi = Ui.Field<BProgramWeek.stProgWeekInfos>(f, "stProgInfos");
             string strDir = Data.NewTempDir();
             stpwi.strChamberTyp = "KBF 240";
@@ -149,44 +138,69 @@ namespace GarnoNex.Tests
 
             BProgramWeekFileIO fio = new BProgramWeekFileIO();
             stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni] = fio.ProgInfoStrut2CANIDH_InfosIni(stpwi);
-            stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip] = fio.BuildZipWtz(stpwi, strTable);
+            stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip] = fio.BuildZipWtz(stpwi, BMainMethodes.ConvertListViewItems2StringArray(lv));
             Assert.False(fio.FileSave(stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip], strSaveDir));
             Assert.Equal(strSaveDir, new BXMLOption().GetValue<string>(BXMLOption.enValue.strPathProgPCLastUsed));
+            return Path.Combine(strSaveDir, "Night.wpz");
+        }
 
-            Process pr = Process.Start(new ProcessStartInfo("7za", "l -slt \"" + Path.Combine(strSaveDir, "Night.wpz") + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+        /// <summary>
+        /// File > Open, its dialog answered with the file, then the further answers.
+        /// </summary>
+        private static void Open(fBMain f, string strFile, params Func<Form, bool>[] answers)
+        {
+            using (new Ui.Answers(new[] { Ui.OpenFile(strFile) }.Concat(answers).ToArray()))
+                Ui.Field<ToolStripMenuItem>(f, "tsmFileOpen").PerformClick();
+        }
+
+        [Fact]
+        public void SavedWpzOpensWithTheSameSteps()
+        {
+            ListView[] lv;
+            fBMain f = TableTests.ShowWithTables(out lv);
+            DoubleClick(f, lv[0], 0);
+            DoubleClick(f, lv[0], 1);
+            lv[0].Items[1].SubItems[1].Text = "-10.50";
+            Ui.Field<TabControl>(f, "tbParameter").SelectedIndex = 1;
+            DoubleClick(f, lv[1], 0);
+            string[][][] strTable = BMainMethodes.ConvertListViewItems2StringArray(lv);
+            string strFile = SaveNight(f, lv);
+
+            Process pr = Process.Start(new ProcessStartInfo("7za", "l -slt \"" + strFile + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             string[] strEntries = pr.StandardOutput.ReadToEnd().Split('\n').Where(l => l.StartsWith("Path = Night")).Select(l => l.Substring(7).Trim()).OrderBy(s => s).ToArray();
             Assert.Equal(new[] { "Night", "Night/APTCOM.ini", "Night/CANIDH_Infos.ini", "Night/ID0x00010101.wpg", "Night/ID0x00010201.wpg", "Night/ProgName.txt", "Night/Program.ini" }, strEntries);
 
-            BProgramWeek.stProgWeekInfos stOpened = fio.GetProgramProgInfosViaLocalFiles(Path.Combine(strSaveDir, "Night.wpz"));
-            Assert.Equal("Night", stOpened.strProgName);
-            Assert.Equal(new[] { "Temperature", "Humidity" }, stOpened.stCANIDInfoParameter.Select(p => p.strTextEN));
-            Ui.SetField(f, "stProgInfos", stOpened);
-            Ui.Call(f, "ParamterTabsInit", new object[] { stOpened.stCANIDInfoParameter });
-            lv = Ui.Field<ListView[]>(f, "lvParameter");
-            for (int i = 0; i < lv.Length; i++)
-                new BProgramWeekListViewAndTabs().AddLinesToTabs(ref lv[i], stOpened.stCANIDInfoParameter[i], i, stOpened.strPathLocalTempWPGFiles);
-
-            string[][][] strOpened = BMainMethodes.ConvertListViewItems2StringArray(lv);
+            Open(f, strFile);
+            Assert.Equal("Night", Ui.Field<ToolStripStatusLabel>(f, "tssProgName").Text);
+            Assert.Equal(new[] { "Temperature", "Humidity" }, Ui.Field<TabControl>(f, "tbParameter").TabPages.Cast<TabPage>().Select(p => p.Text));
+            string[][][] strOpened = BMainMethodes.ConvertListViewItems2StringArray(Ui.Field<ListView[]>(f, "lvParameter"));
             Assert.Equal(strTable[0], strOpened[0]);
             Assert.Equal(new[] { new[] { "1", "50.00", "Monday", "00:00:00", "Active", "", "", "" } }, strOpened[1]);
             Exit(f);
         }
 
+        /// <summary>
+        /// A zip without a week program: the message, no tables, and the window opens a good file after it.
+        /// </summary>
         [Fact]
         public void OpenOfAFileThatIsNoWeekProgramFails()
         {
             ListView[] lv;
             fBMain f = TableTests.ShowWithTables(out lv);
+            DoubleClick(f, lv[0], 0);
+            string strGood = SaveNight(f, lv);
             string strDir = Data.NewTempDir();
             File.WriteAllText(Path.Combine(strDir, "notes.txt"), "no week program");
             Process.Start(new ProcessStartInfo("7za", "a -tzip \"" + Path.Combine(strDir, "notes.wpz") + "\" \"" + Path.Combine(strDir, "notes.txt") + "\"") { UseShellExecute = false, RedirectStandardOutput = true }).WaitForExit();
 
-            BProgramWeek.stProgWeekInfos stOpened;
-            using (new Ui.Answers(Ui.Message("Open program faild")))
-                stOpened = new BProgramWeekFileIO().GetProgramProgInfosViaLocalFiles(Path.Combine(strDir, "notes.wpz"));
-            Assert.Null(stOpened.stCANIDInfoParameter);
-            Ui.Call(f, "ParamterTabsInit", new object[] { stOpened.stCANIDInfoParameter });
-            Assert.Equal(0, Ui.Field<TabControl>(f, "tbParameter").TabPages.Count);
+            lv[0].Focus();
+            Open(f, Path.Combine(strDir, "notes.wpz"), Ui.Message("Open program faild"));
+            Assert.False(f.IsDisposed);
+            Assert.Empty(Ui.Field<TabControl>(f, "tbParameter").TabPages);
+            Assert.Null(Ui.Field<ListView[]>(f, "lvParameter"));
+
+            Open(f, strGood);
+            Assert.Equal(new[] { "1", "23.00", "Monday", "00:00:00", "Active", "Off", "Off", "Off" }, Data.Cells(Ui.Field<ListView[]>(f, "lvParameter")[0].Items[0]));
             Exit(f);
         }
 

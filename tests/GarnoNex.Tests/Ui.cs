@@ -137,6 +137,21 @@ namespace GarnoNex.Tests
         }
 
         /// <summary>
+        /// A file dialog: the path typed as the file name, then Open pressed.
+        /// </summary>
+        public static Func<Form, bool> OpenFile(string strPath)
+        {
+            return f =>
+            {
+                ComboBox cb = Find<ComboBox>(f, c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                if (cb == null)
+                    return false;
+                cb.Text = strPath;
+                return Press("Open")(f);
+            };
+        }
+
+        /// <summary>
         /// A message box whose text contains strText, answered with the button strButton.
         /// </summary>
         public static Func<Form, bool> Message(string strText, string strButton = "OK")
