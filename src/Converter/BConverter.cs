@@ -544,8 +544,7 @@ namespace Binder.Converter
             if (i32 < 0) { return null; }
             string strIP = strs[0].Substring(i32 + 1, strs[0].Length - i32 - 1);
             if (string.IsNullOrEmpty(strIP)) { return null; }
-            strIP = strIP.Replace(".000", ".x"); strIP = strIP.Replace(".00", "."); strIP = strIP.Replace(".0", ".");
-            strIP = strIP.Replace(".x", ".0");
+            strIP = IPStringRemoveZerros(strIP);
             i32 = strs[1].IndexOf(":");
             if (i32 < 0) { return null; }
             string strPort = strs[1].Substring(i32 + 1, strs[1].Length - i32 - 1);
