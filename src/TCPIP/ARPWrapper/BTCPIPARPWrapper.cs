@@ -24,7 +24,7 @@ namespace Binder.TCPIP.ARPWrapper
         {
             try
             {
-                string strIP = Binder.TCPIP.UDPLowLevel.BTCPIPUDPLowLevel.IPAddressWithoutPadding(strIPAddress);
+                string strIP = Binder.Converter.BConverter.IPStringRemoveZerros(strIPAddress);
 
                 if (File.Exists(strPathARPTable))
                 {

@@ -169,7 +169,7 @@ namespace Binder.TCPIP.FTP
 
         private FtpWebRequest Request(stFTP st, string strRemotePath, string strMethod)
         {
-            string strHost = Binder.TCPIP.UDPLowLevel.BTCPIPUDPLowLevel.IPAddressWithoutPadding(st.strServer);
+            string strHost = Binder.Converter.BConverter.IPStringRemoveZerros(st.strServer);
             FtpWebRequest request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + strHost + "/" + strRemotePath.TrimStart('/')));
             request.Method = strMethod;
             request.Credentials = new NetworkCredential(st.strUser, st.strPasswort);

@@ -7,7 +7,6 @@ using Binder.Converter.Bytes;
 using Binder.Converter;
 using System.Net.NetworkInformation;
 using System.Collections.Generic;
-using System.Linq;
 
 
 namespace Binder.TCPIP.UDPLowLevel
@@ -57,18 +56,6 @@ namespace Binder.TCPIP.UDPLowLevel
         public BTCPIPUDPLowLevel ( )
         {
             
-        }
-
-        /// <summary>
-        /// Die IP-Adresse ohne die führenden Nullen der Antworten: "010.077.000.002" wird "10.77.0.2",
-        /// denn IPAddress.Parse und Uri lesen eine führende Null als oktal. Anderer Text bleibt wie er ist.
-        /// </summary>
-        public static string IPAddressWithoutPadding(string strIP)
-        {
-            string[] strOctets = strIP.Trim().Split('.');
-            if (strOctets.Length != 4 || !strOctets.All(s => s.Length > 0 && s.All(char.IsDigit)))
-                return strIP.Trim();
-            return string.Join(".", strOctets.Select(s => int.Parse(s).ToString()));
         }
 
         /// <summary>
