@@ -56,7 +56,7 @@ namespace Binder.Arrays
 					{
 						return i;
 					}
-					else if (strString.Equals(strArray) & blAddEquals)
+					else if (strString.Equals(strArray[i]) & blAddEquals)
 					{
 						return i;
 					}
@@ -73,7 +73,10 @@ namespace Binder.Arrays
 			{
 				strbSB.Append(strArray[i] + BArrays.strTAB);
 			}
-			strbSB.Append(strArray[i]);
+			if (i < strArray.Length)
+			{
+				strbSB.Append(strArray[i]);
+			}
 			if (blEndWithCRLF)
 			{
 				strbSB.Append(strCRLF);
@@ -122,7 +125,7 @@ namespace Binder.Arrays
 					strNewArray[i - iOffsetForArraySetup] = strArray[i];
 				}
 			}
-			return strNewArray;
+			return BArrays.FindExactStringInStringArrayAndRemove(strNewArray, strFindString);
 		}
 
 		public static string[] StringArrayAddArray(string[] strArray, string[] strArray2Add)
@@ -266,15 +269,16 @@ namespace Binder.Arrays
 			{
 				if (!string.IsNullOrEmpty(strArray[i]))
 				{
+					string strValue = strArray[i];
 					if (blTrimArrayValuesBeforeCompare)
 					{
-						strArray[i] = strArray[i].Trim();
+						strValue = strValue.Trim();
 					}
 					if (blIgnoreCaseSensitive)
 					{
-						strArray[i] = strArray[i].ToLower();
+						strValue = strValue.ToLower();
 					}
-					if (strArray[i].StartsWith(strStartsWith))
+					if (strValue.StartsWith(blIgnoreCaseSensitive ? strStartsWith.ToLower() : strStartsWith))
 					{
 						++iCount;
 					}
@@ -310,15 +314,16 @@ namespace Binder.Arrays
 			{
 				if (!string.IsNullOrEmpty(strArrayPossibilities[i]))
 				{
+					string strPossibility = strArrayPossibilities[i];
 					if (blTrimArrayValuesBeforeCompare)
 					{
-						strArrayPossibilities[i] = strArrayPossibilities[i].Trim();
+						strPossibility = strPossibility.Trim();
 					}
 					if (blIgnoreCaseSensitive)
 					{
-						strArrayPossibilities[i] = strArrayPossibilities[i].ToLower();
+						strPossibility = strPossibility.ToLower();
 					}
-					if (strValueToTest.StartsWith(strArrayPossibilities[i]))
+					if (strValueToTest.StartsWith(strPossibility))
 					{
 						return i;
 					}
@@ -556,7 +561,7 @@ namespace Binder.Arrays
 			}
 			else
 			{
-				return strArray[iFoundIndex].Replace(strStartsWith, string.Empty);
+				return strArray[iFoundIndex].Remove(0, strStartsWith.Length);
 			}
 		} 
 		#endregion

@@ -88,14 +88,14 @@ namespace Binder.CommonStaticFunction
         /// <returns></returns>
         public static Enum GetEnumOfIndex(Type enType, int iIndex, Enum enDefault)
         {
-            if (iIndex < 0) return null;
+            if (iIndex < 0) return enDefault;
             try
             {
                 return (Enum)Enum.GetValues(enType).GetValue(iIndex);
             }
             catch
             {
-                return null;
+                return enDefault;
             }
         }
 
@@ -238,7 +238,7 @@ namespace Binder.CommonStaticFunction
         public static int RoundFloat2Int32(float flValue)
         {
             if (float.IsInfinity(flValue) || float.IsNaN(flValue)) return 0;
-            return (int)Math.Round(flValue + 0.1f);
+            return (int)Math.Round(flValue);
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace Binder.CommonStaticFunction
         public static long RoundFloat2SignedLong(float flValue)
         {
             if (float.IsInfinity(flValue) || float.IsNaN(flValue)) return 0;
-            return (long)Math.Round(flValue + 0.1f);
+            return (long)Math.Round(flValue);
         }
 
         /// <summary>
@@ -265,7 +265,7 @@ namespace Binder.CommonStaticFunction
             {
                 sb.Append(strArray[i] + BCommonStaticConstant.strTAB);
             }
-            sb.Append(strArray[i]);
+            if (i < strArray.Length) sb.Append(strArray[i]);
             if (blEndWithCRLF) sb.Append(BCommonStaticConstant.strCRLF);
             return sb.ToString();
         }
@@ -304,7 +304,7 @@ namespace Binder.CommonStaticFunction
         /// find the passed string in the given string array and removes all of the same content from the string array
         /// *
         /// ******
-        /// ** reduces array length by one - therefore the calling function should use strArray = asdFunctionCall(...
+        /// ** reduces array length by the number found - therefore the calling function should use strArray = asdFunctionCall(...
         /// **************
         /// *
         /// </summary>
@@ -327,7 +327,7 @@ namespace Binder.CommonStaticFunction
                 }
                 strArrayOut[j - uiIndexIncrement] = strArray[j];
             }
-            return strArrayOut;
+            return FindExactStringInStringArrayAndRemove(strArrayOut, strFindString);
         }
         
         /// <summary>
@@ -476,7 +476,7 @@ namespace Binder.CommonStaticFunction
                 if (strArray == null || strArray.Length == 0) continue;
                 for (int j = 0; j < strArray.Length; j++)
                 {
-                    if (Path.GetFileNameWithoutExtension(strArray[j]).ToLower() == _FileName) return strArray[j];
+                    if (string.Equals(Path.GetFileNameWithoutExtension(strArray[j]), _FileName, StringComparison.OrdinalIgnoreCase)) return strArray[j];
                 }
             }
             return null;
@@ -498,6 +498,7 @@ namespace Binder.CommonStaticFunction
                 new BLogFile().LogEvents("File not Found:" + strPath, null);
                 return;
             }
+            if (pb.Image != null) pb.Image.Dispose();
             pb.Image = new Bitmap(strPath);
             pb.Size = pb.Image.Size;
             string[] strD = strPath.Split(Path.DirectorySeparatorChar);

@@ -321,12 +321,11 @@ namespace Binder.Converter
         public static string ConvertDateTime2TimeStamp(DateTime dt, bool blIncludeMilliseconds)
         { return BConverterTimeAndDate.ConvertDateTime2TimeStamp(dt, blIncludeMilliseconds); }
         /// <summary>
-        /// Converts DateTime into an milliseconds as uint32. 
-        /// Day and month gets lost.
+        /// Converts DateTime into milliseconds (since the day began, or since year one with the date).
         /// </summary>
         /// <param name="dt"></param>
         /// <returns></returns>
-        public static uint ConvertDateTime2MSec(DateTime dt, bool blIncludeDate)
+        public static ulong ConvertDateTime2MSec(DateTime dt, bool blIncludeDate)
         { return BConverterTimeAndDate.ConvertDateTime2MSec(dt, blIncludeDate); }
         #endregion
         #region Types (Convert C/C#/Var Based)
@@ -539,7 +538,7 @@ namespace Binder.Converter
         {
             string[] strs = strIPCOMPort.Split(new char[] { ' ' });
             if (strs == null) { return null; }
-            if (strs.Length < 3) { return null; }
+            if (strs.Length < 2) { return null; }
             int i32 = strs[0].IndexOf(":");
             if (i32 < 0) { return null; }
             string strIP = strs[0].Substring(i32 + 1, strs[0].Length - i32 - 1);

@@ -43,8 +43,8 @@ namespace Binder.Enums
         public static System.Enum GetEnumOfEnums(System.Type enType, string strEnumName, System.Enum enDefault, bool blIgnoreCase)
         {
             if (string.IsNullOrEmpty(strEnumName)) { return enDefault; }
-            int i32Value; if( ValueByName(enType, strEnumName, out i32Value)) { return enDefault; }
-            return Index2Enum(enType, i32Value, enDefault);
+            int i32Value; if( ValueByName(enType, strEnumName, out i32Value, i32Index_NotFound, blIgnoreCase)) { return enDefault; }
+            return (System.Enum)System.Enum.ToObject(enType, i32Value);
         }
         #endregion
         #region Enum2Enum

@@ -41,6 +41,8 @@ namespace Binder.FileIO
 			{
 				string strTargetPathAll = BFileIO.PathCombine(BFileIO.GetPathOfFile(strPathFileAll), strNameNewIncludingExtension);
 				this.ThrowEventMessage("Renaming file " + strPathFileAll + " to " + strTargetPathAll);
+				if (strTargetPathAll == strPathFileAll)
+					return strTargetPathAll;
 				if (File.Exists(strTargetPathAll))
 				{
 					if (this.DeleteFile(strTargetPathAll, true) == true)
@@ -246,7 +248,7 @@ namespace Binder.FileIO
 				{
 					new BLogFile().LogEvents(strError);
 				}
-				new BFileIO().ThrowEventMessage(strError);
+				this.ThrowEventMessage(strError);
 				return false;
 			}
 			strError = BFileIO.strErrorMessagePathNotFound + strDir;
@@ -411,7 +413,8 @@ namespace Binder.FileIO
 			}
 			else
 			{
-				return strPathFile.Replace(BFileIO.strPathSeperator + Path.GetFileName(strPathFile), string.Empty);
+				int i32Index = strPathFile.LastIndexOf(BFileIO.strPathSeperator + Path.GetFileName(strPathFile));
+				return (i32Index < 0) ? strPathFile : strPathFile.Remove(i32Index);
 			}
 		}
 
@@ -720,7 +723,7 @@ namespace Binder.FileIO
 					{
 						continue;
 					}
-					if (Directory.GetFiles(strPathOfFile).Length == 0)
+					if (Directory.GetFiles(strPathOfFile, "*", SearchOption.AllDirectories).Length == 0)
 					{
 						DeleteFolder(strPathOfFile, true, true, false);
 					}
@@ -871,7 +874,7 @@ namespace Binder.FileIO
 			{
 				strPathDestinationFull = strPathDestinationRoot +
 												Path.DirectorySeparatorChar +
-												Path.GetFileNameWithoutExtension(strPathSource);
+												Path.GetFileName(strPathSource);
 			}
 			else if (strDestSubFolder_NullIfTheSameOrEmptyIfCopy2Root == string.Empty)
 			{
@@ -937,7 +940,16 @@ namespace Binder.FileIO
 					return;
 				}
 			}
-			CopyFolder(stCopyDirectory);
+			try
+			{
+				blErrorCopyDirectory = CopyFolder(stCopyDirectory);
+			}
+			catch (Exception ex)
+			{
+				new BLogFile().LogEvents(ex);
+				blErrorCopyDirectory = true;
+				this.ThrowEventMessage(BExceptions.Exeption2StringLine(ex));
+			}
 		}
 
 		struct stCopyDirctory { public string sourceFolder, strSearchPattern_NullForAll, destFolder; public bool blIncludeSubFolders; public short shHandleExistingFiles; 
@@ -969,7 +981,10 @@ namespace Binder.FileIO
 					stLocal.shHandleExistingFiles = st.shHandleExistingFiles;
 					stLocal.strExcludeExtension_NullForNone = st.strExcludeExtension_NullForNone;
 					stLocal.blCopyEmptyFolders = true;
-					this.CopyFolder(stLocal);
+					if (this.CopyFolder(stLocal) == true)
+					{
+						return true;
+					}
 				}
 			}
 
@@ -1084,7 +1099,10 @@ namespace Binder.FileIO
 			}
 			try
 			{
-				CopyFile(strSourcePathAll, strDestFolder, null, true, true);
+				if (CopyFile(strSourcePathAll, strDestFolder, null, true, true) == true)
+				{
+					return true;
+				}
 				FileAttributeRemoveWriteProtected(strDestFile);
 			}
 			catch (Exception ex)

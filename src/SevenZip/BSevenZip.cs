@@ -48,7 +48,8 @@ namespace Binder.SevenZip
 				}
 				string strParameters = " a -tzip \"" + strZipFileDestination + "\" \"" + strDirectory2Zip + "\" -r";
 				new BLogFile().LogEvents("Starting 7zip : " + strPath7ZipExe + strParameters);
-				bExeStarter.ExeStart(strPath7ZipExe, strParameters, true, false, true);
+				if (bExeStarter.ExeStart(strPath7ZipExe, strParameters, true, false, true) != 0)
+					return true;
 			}
 			catch (Exception err)
 			{
@@ -67,14 +68,15 @@ namespace Binder.SevenZip
 		public bool ZipGetFilesWithFullPath(string strPathZipFile, string strPathDestination, out string[] strPathLocalZipFiles)
 		{
 			strPathLocalZipFiles = null;
+			string strTempDirBuild = BFileIO.GetTempPathOfSystem + DateTime.Now.Ticks; ;
+			BFileIO mfIO = new BFileIO();
 			try
 			{
-				string strTempDirBuild = BFileIO.GetTempPathOfSystem + DateTime.Now.Ticks; ;
 				string strParameters = " x -tzip \"" + strPathZipFile + "\" -o\"" + strTempDirBuild + "\"";
 				new BLogFile().LogEvents("Starting 7zip : " + strPath7ZipExe + strParameters);
-				bExeStarter.ExeStart(strPath7ZipExe, strParameters, true, false, true);
+				if (bExeStarter.ExeStart(strPath7ZipExe, strParameters, true, false, true) != 0)
+					return true;
 
-				BFileIO mfIO = new BFileIO();
 				List<string> strListPathsBuild = new List<string>();
 				string[] strDirs = new BFileIO().GetDirectories(strTempDirBuild, null);
 				if (strDirs != null)
@@ -100,12 +102,15 @@ namespace Binder.SevenZip
 				{
 					strPathLocalZipFiles = strListPathsBuild.ToArray();
 				}
-				mfIO.DeleteFolder(strTempDirBuild, true, true, false);
 			}
 			catch (Exception err)
 			{
 				new BLogFile().LogEvents(err);
 				return true;
+			}
+			finally
+			{
+				mfIO.DeleteFolder(strTempDirBuild, true, true, false);
 			}
 			
 			return false;
@@ -139,7 +144,8 @@ namespace Binder.SevenZip
 				fileIO.DeleteFile(strTempPath, false, false);
 				string strParameters = " a -sfx " + "\"" + strTempPath + "\"" + " \"" + strDirectory2Zip + "\"";
 				BLOGF.LogEvents("Starting 7zip : " + strPath7ZipExe + strParameters);
-				bExeStarter.ExeStart(strPath7ZipExe, strParameters, true, false, true);
+				if (bExeStarter.ExeStart(strPath7ZipExe, strParameters, true, false, true) != 0)
+					return true;
 				fileIO.DeleteFile(strDirectoryZipFileDestination + System.IO.Path.DirectorySeparatorChar + strFileName, false, false);
 				fileIO.MoveFile(strTempPath, strDirectoryZipFileDestination, true);
 				return false;
@@ -184,10 +190,10 @@ namespace Binder.SevenZip
 			string argParsers = "/C";
 
 			// Creates the Exe
-			bExeStarter.ExeStart(strCmdPath, argParsers + " copy /b \"" + strPath7Zip + Path.DirectorySeparatorChar + "7zS.sfx\" + \"" + strPath7ZipConfigFile + "\" + \"" + strPathToSevenZipArchive + "\" \"" + strPathExeFileFull + "\"", true, true, true);
+			iExitCode = bExeStarter.ExeStart(strCmdPath, argParsers + " copy /b \"" + strPath7Zip + Path.DirectorySeparatorChar + "7zS.sfx\" + \"" + strPath7ZipConfigFile + "\" + \"" + strPathToSevenZipArchive + "\" \"" + strPathExeFileFull + "\"", true, true, true);
 
 			fileIO.DeleteFile(strPathToSevenZipArchive, false, false);
-			return false;
+			return (iExitCode != 0);
 		}
 
 

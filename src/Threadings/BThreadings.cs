@@ -23,7 +23,7 @@ namespace Binder.Threadings
 		{
 			if (thread == null) { return false; }
 			if (!string.IsNullOrEmpty(thread.Name)) { ThrowEventMessage("Thread " + thread.Name + " stopping ..."); }
-			if (KillThreadAbort(ref thread, iAbortRetries, iAbortSleepMSBetweenRetries)) { ThrowEventMessage("Thread stopped");}
+			if (!KillThreadAbort(ref thread, iAbortRetries, iAbortSleepMSBetweenRetries)) { ThrowEventMessage("Thread stopped");}
 			KillThreadSet2Null(ref thread, iSet2NullRetries, iSet2NullSleepMSBetweenRetries);
 			ThrowEventMessage("Thread ended");
 			return false;
@@ -81,15 +81,10 @@ namespace Binder.Threadings
 		}
 		private static bool IsThreadRunning(Thread th)
 		{
-			// Only the exact state values listed match. A state combined with other flags, such as
-			// Background together with Stopped, matches none of them and counts as running.
-			switch (th.ThreadState)
+			// The state is a set of flags: Background or AbortRequested may stand beside the ones listed.
+			if ((th.ThreadState & (ThreadState.Stopped | ThreadState.Unstarted | ThreadState.Suspended | ThreadState.Aborted)) != 0)
 			{
-				case(ThreadState.Stopped):
-				case (ThreadState.Unstarted):
-				case (ThreadState.Suspended):
-				case (ThreadState.Aborted):
-					return false;
+				return false;
 			}
 			return true;
 		}

@@ -134,7 +134,8 @@ namespace GarnoNex.Tests
             File.WriteAllText(stpwi.strPathLocalTemp[4], "[APTCOM_CONFIG]\r\nChambertype=KBF 240\r\nControllertype=MB2\r\nProgramController=True\r\n");
             stpwi.strPathLocalTemp[3] = Path.Combine(strDir, "Program.ini");
             File.WriteAllText(stpwi.strPathLocalTemp[3], "[Prog_Week]\r\nCANID_000=ID0x00010101\r\nCANID_001=ID0x00010201\r\nCANID_Tracks=ID0x00010301\r\n");
-            string strSaveDir = Data.NewTempDir();
+            string strSaveDir = Path.Combine(Data.NewTempDir(), "R&D");
+            Directory.CreateDirectory(strSaveDir);
 
             BProgramWeekFileIO fio = new BProgramWeekFileIO();
             stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni] = fio.ProgInfoStrut2CANIDH_InfosIni(stpwi);

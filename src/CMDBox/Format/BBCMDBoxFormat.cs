@@ -65,8 +65,8 @@ namespace Binder.CMDBox.Format {
 			}
 			try {
                 ThrowEventInfoText("CMD: format " + strpar);
-				proc = System.Diagnostics.Process.Start("format", strpar);
-				SendKeys.SendWait("{ENTER}");
+				proc = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("format", strpar) { UseShellExecute = false, RedirectStandardInput = true });
+				proc.StandardInput.WriteLine();   // answers the prompt of format itself, whichever window has the focus
 			} catch(System.Exception ex) {
 				ThrowEventInfoText("Exception occurred" + 
 							"\r\n" + "Caught: " + ex.Message + 

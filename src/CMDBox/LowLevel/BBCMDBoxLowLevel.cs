@@ -24,6 +24,7 @@ namespace Binder.CMDBox.LowLevel
         private string[] strExitError;
         private string[] strExitOK;
         private bool blExitCodeError = false;
+        private System.Threading.Tasks.Task<string> tkStandardError;
 
 #region constructor and destructor
         public BBCMDBoxLowLevel()
@@ -97,7 +98,7 @@ namespace Binder.CMDBox.LowLevel
                 ThrowCMDBoxStdOutput(strStandardOutput.Trim());
                 blExitCodeError |= KillIfStringFound(strStandardOutput);
             }
-            btTimeOut.Start();
+            if (!prCMD.HasExited) btTimeOut.Start();   // a finished process had its timer disposed above
         }
 
         /// <summary>
@@ -129,6 +130,7 @@ namespace Binder.CMDBox.LowLevel
         {
             strExitError = strCMDExitError;
             strExitOK = strCMDExitOK;
+            blExitCodeError = false;
 
             prCMD = new Process();
             prCMD.StartInfo.FileName = System.IO.Path.GetFileName(st.strFilePath);
@@ -163,6 +165,7 @@ namespace Binder.CMDBox.LowLevel
             ThrowCMDBoxStdOutput(strInfo);
 
             prCMD.Start();
+            tkStandardError = prCMD.StandardError.ReadToEndAsync();   // read while it runs: a full pipe would block the process
             btTimeOut.Start();
             prCMD.WaitForExit();
             KillThreadTimer();
@@ -178,7 +181,7 @@ namespace Binder.CMDBox.LowLevel
         {
             string[] strStdOutErr = new string[2];    // 0 = stdout; 1 = stderr
             strStdOutErr[0] = prCMD.StandardOutput.ReadToEnd();
-            strStdOutErr[1] = prCMD.StandardError.ReadToEnd();
+            strStdOutErr[1] = tkStandardError.Result;
             for (int j = 0; j < 2; j++)
             {
                 if (!string.IsNullOrEmpty(strStdOutErr[j]))

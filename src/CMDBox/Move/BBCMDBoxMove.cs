@@ -87,6 +87,7 @@ namespace Binder.CMDBox.Move
             {
                 p.WaitForExit();
                 iExitCode = p.ExitCode;
+                blErrorGlobal = (iExitCode != 0);
                 ThrowEventInfoText("CMD: move done. Exit Code = " + iExitCode.ToString());
             }
             else

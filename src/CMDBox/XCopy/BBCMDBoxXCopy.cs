@@ -87,7 +87,7 @@ namespace Binder.CMDBox.XCopy
                 ThrowEventInfoText("Source path not found : " + strSourcePath);
                 return null;
             }
-            string strCMDArguments = strSourcePath + @"\*.* " + strDestPath + " /E /F /H /R /Y";
+            string strCMDArguments = BBCMDBox.TrimDirectoryOrFilePathForCMD(strSourcePath + @"\*.*") + " " + BBCMDBox.TrimDirectoryOrFilePathForCMD(strDestPath) + " /E /F /H /R /Y";
             try
             {
                 ThrowEventInfoText("CMD: xcopy " + strCMDArguments);

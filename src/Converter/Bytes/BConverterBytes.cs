@@ -64,7 +64,7 @@ namespace Binder.Converter.Bytes {
       return bt;
     }
     public static string ConvertBytes2HexString(byte[] bt, bool blStringInHighToLowByteOrder) {
-      if(blStringInHighToLowByteOrder) { Array.Reverse(bt); }
+      if(blStringInHighToLowByteOrder) { bt = (byte[])bt.Clone(); Array.Reverse(bt); }
       return BitConverter.ToString(bt, 0, bt.Length).Replace("-", string.Empty);
     }
   }

@@ -14,11 +14,8 @@ namespace Binder.Converter.FloatingPoint {
     public static string ConvertFloat2StringAndRound(float flValue, int iDigit_Minus1IfNotUsed) {
       if(Single.IsNaN(flValue) == true) { return ""; }
       if(iDigit_Minus1IfNotUsed >= 0) {
-        float flRoundRis = (float)Math.Pow(10.0, (iDigit_Minus1IfNotUsed + 1) * -1);
-        if(Single.IsNaN(flRoundRis) == true) { return ""; }
-        if(flValue >= 0f) { flValue += flRoundRis; } else { flValue -= flRoundRis; }
         try {
-          flValue = (float)Math.Round(flValue, iDigit_Minus1IfNotUsed);  // Needed because of stupid value for example 4 is 3,999999 .
+          flValue = (float)Math.Round(flValue, iDigit_Minus1IfNotUsed, MidpointRounding.AwayFromZero);  // Needed because of stupid value for example 4 is 3,999999 .
         } catch(Exception ex) { new Binder.LogFile.BLogFile().LogEvents(ex); return string.Empty; }
       }
       return BConverter.Convert2String<float>(flValue);

@@ -21,7 +21,7 @@ namespace Binder.Converter.Hex {
         return 0;
       }
       Int32 i32Position = strValue.IndexOf(":");
-      if(i32Position >= 0) { return 0; }
+      if(i32Position >= 0) { ConvertError = true; return 0; }
       strValue = strValue.ToLower();
       if(strValue.StartsWith(strCANIDPrelude.ToLower()) == true) {
         strValue = strValue.Replace(strCANIDPrelude.ToLower(), "");

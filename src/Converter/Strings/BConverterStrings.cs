@@ -10,7 +10,7 @@ namespace Binder.Converter.Strings {
       if(string.IsNullOrEmpty(str) == true) { return null; }
       if(string.IsNullOrEmpty(strSepRow) == true) { return null; }
       if(string.IsNullOrEmpty(strSepColumn) == true) { return null; }
-      string[] strRowCollOne = System.Text.RegularExpressions.Regex.Split(str, strSepRow);
+      string[] strRowCollOne = System.Text.RegularExpressions.Regex.Split(str, System.Text.RegularExpressions.Regex.Escape(strSepRow));
       if(strRowCollOne == null) { return null; }
       if(strRowCollOne.Length == 0) { return null; }
       int i32NumberofNullRows = 0;
@@ -19,7 +19,7 @@ namespace Binder.Converter.Strings {
         if(strRowCollOne[i32rowCounter] != null) {
           string strSingleRow = strRowCollOne[i32rowCounter].Trim();
           if(string.IsNullOrEmpty(strSingleRow) == false) {
-            string[] strColumnsSingleRow = System.Text.RegularExpressions.Regex.Split(strSingleRow, strSepColumn);
+            string[] strColumnsSingleRow = System.Text.RegularExpressions.Regex.Split(strSingleRow, System.Text.RegularExpressions.Regex.Escape(strSepColumn));
             if((strColumnsSingleRow != null) && ((strColumnsSingleRow.Length > 0))) {
               strArrReturnIfReady[i32rowCounter - i32NumberofNullRows] = new string[strColumnsSingleRow.Length];
               Array.Copy(strColumnsSingleRow, strArrReturnIfReady[i32rowCounter - i32NumberofNullRows], strColumnsSingleRow.Length);

@@ -65,10 +65,10 @@ namespace Binder.Converter.TimeAndDate {
       if(blIncludeZehntelSekunden == true) { strTimeOfDay += (dt.Millisecond / 10).ToString("D2"); }
       return strTimeOfDay;
     }
-    public static uint ConvertDateTime2Sec(DateTime dt, bool blIncludeDate) { return (uint)(BConverterTimeAndDate.ConvertDateTime2MSec(dt, blIncludeDate) / 1000); }
-    public static uint ConvertDateTime2MSec(DateTime dt, bool blIncludeDate) {
-      if(blIncludeDate == true) { return (uint)(dt.Ticks / 10000L); }
-      return (uint)(((dt.Hour * 3600 + dt.Minute * 60 + dt.Second) * 1000) + dt.Millisecond);
+    public static ulong ConvertDateTime2Sec(DateTime dt, bool blIncludeDate) { return (BConverterTimeAndDate.ConvertDateTime2MSec(dt, blIncludeDate) / 1000); }
+    public static ulong ConvertDateTime2MSec(DateTime dt, bool blIncludeDate) {
+      if(blIncludeDate == true) { return (ulong)(dt.Ticks / 10000L); }
+      return (ulong)(((dt.Hour * 3600 + dt.Minute * 60 + dt.Second) * 1000) + dt.Millisecond);
     }
   }
 }

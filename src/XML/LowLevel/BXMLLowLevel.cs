@@ -169,9 +169,8 @@ namespace Binder.XML.LowLevel
 				}
 				oXmlNode = oXmlNode1;
 			}
-			// The value is assigned as InnerXml and is parsed as markup, so it must be well-formed
-			// XML content.
-			if (oXmlNode.Name == strTagPathParts[strTagPathParts.Length - 1]) { oXmlNode.InnerXml = strValue; }
+			// The value is plain text: the readers take it back as InnerText.
+			if (oXmlNode.Name == strTagPathParts[strTagPathParts.Length - 1]) { oXmlNode.InnerText = strValue; }
 			// Truncate empties the file before Save writes the full document.
 			oFSIn = new BFileIOLowLevel().FileStreamCreateWithRetryIfInUse(strPathXMLFile, FileMode.Truncate, FileAccess.ReadWrite, FileShare.None);
 			if (oFSIn == null) { return; }

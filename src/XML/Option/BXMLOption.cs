@@ -83,7 +83,7 @@ namespace Binder.XML.Option
 				{
 					// Each option becomes one element named after the enum member, holding its
 					// default text.
-					stringBuilder.Append("\t\t<" + strValues[i32Int] + ">" + strValueDefault[i32Int] + "</" + strValues[i32Int] + ">\r\n");
+					stringBuilder.Append("\t\t<" + strValues[i32Int] + ">" + System.Security.SecurityElement.Escape(strValueDefault[i32Int]) + "</" + strValues[i32Int] + ">\r\n");
 				}
 				stringBuilder = stringBuilder.Append("\t</Option>\r\n");
 				stringBuilder = stringBuilder.Append("</" + strXMLRoot + ">\r\n");
