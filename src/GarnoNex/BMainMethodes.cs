@@ -41,7 +41,7 @@ namespace GarnoNex
                     strItems[j][i] = new String[lvPara[j].Items[i].SubItems.Count];
                     if (strItems[j][i].Length <= 1)
                     {
-                        break;
+                        continue;
                     }
                     for (int k = 0; k < strItems[j][i].Length; k++)
                     {

@@ -127,7 +127,7 @@ namespace GarnoNex
 
                 if (lv.SelectedItems[0].Text == BProgramWeek.GetAddNewLineString)
                 {
-                    if (lv.Items.Count > (new BXMLOption().GetValue<int>(BXMLOption.enValue.i32StepsPerProgramMaxCount) + 1))
+                    if (lv.Items.Count > new BXMLOption().GetValue<int>(BXMLOption.enValue.i32StepsPerProgramMaxCount))   // the steps and the "Add new ..." line
                     {
                         new BMessageWindow().ShowWindowOKBottom(this.strMessageStepsPerProgramMaxReached);
 
@@ -852,11 +852,11 @@ namespace GarnoNex
 
         private void bttimer1Sec_EventTimerExpired()
         {
-            // restart threadtimer
-            this.bttimer1Sec.Start();
-
             // stop threadtimer
             this.bttimer1Sec.Stop();
+
+            // restart threadtimer
+            this.bttimer1Sec.Start();
 
             return;
         }

@@ -371,13 +371,13 @@ namespace Binder.ProgramWeek
 
             //Delete program
             Binder.ProgramWeek.FTP.BProgramWeekFTP cls = new Binder.ProgramWeek.FTP.BProgramWeekFTP();
-            
+            bool blError = false;
             for (int iSlot = 0; iSlot < strProgramList.Length; iSlot++)
             {
                 //Delete program                
-                cls.ProgramDelete(stFTPDevice, i32UserNo, iSlot, strProgramList[iSlot]);
+                blError |= cls.ProgramDelete(stFTPDevice, i32UserNo, iSlot, strProgramList[iSlot]);
             }
-            return false;
+            return blError;
 
         }
 

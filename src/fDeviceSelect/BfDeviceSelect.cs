@@ -157,7 +157,7 @@ namespace Binder.fDeviceSelect
             if (strDevices == null)
             {
                 lbDevices.Items.Add("No devices found");
-                return false;
+                return true;
             }
 
             for (int u = 0; u < strDevices.Length; u++)
@@ -178,18 +178,24 @@ namespace Binder.fDeviceSelect
             }
 
             int iFoundSelectedIP = 0;
-            // The preset address is searched for in the raw result array; when it is null or not
+            // The preset address is searched for in the listed entries; when it is null or not
             // found, the first entry is selected.
-            iFoundSelectedIP = Binder.Arrays.BArrays.FindFirstStringPartinStringArray(this.strIPServer, strDevices);
+            string[] strListed = new string[lbDevices.Items.Count];
+            lbDevices.Items.CopyTo(strListed, 0);
+            iFoundSelectedIP = Binder.Arrays.BArrays.FindFirstStringPartinStringArray(this.strIPServer, strListed);
 
             if (iFoundSelectedIP < 0)
             {
                 iFoundSelectedIP = 0;
             }
 
+            if (lbDevices.Items.Count == 0)
+            {
+                return true;
+            }
             this.lbDevices.SelectedIndex = iFoundSelectedIP; // Voreingestellten Wert anzeigen
 
-            // Both paths return false, so btDeviceSearch_Click always enables OK after a search.
+            // With no device listed true is returned, so btDeviceSearch_Click leaves OK disabled.
             return false;
         }
         /***************************************************************************-*/

@@ -70,16 +70,16 @@ namespace Binder.fListSelect
         /// <param name="strPathIcon">{null = kein Icon}</param>
         public BfListSelect(string strTitle, string strPathIcon, string[] strList, int i32Seleted)
         {
-            // A null or empty list closes before InitializeComponent, so GetOK stays false and
+            // A null or empty list closes the dialog as soon as it is shown, so GetOK stays false and
             // GetSelectedString stays null.
             if (strList == null)
             {
-                this.CloseThis();
+                this.Load += delegate { this.CloseThis(); };
                 return;
             }
             if(strList.Length == 0)
             {
-                this.CloseThis();
+                this.Load += delegate { this.CloseThis(); };
                 return;
             }
 

@@ -84,10 +84,12 @@ namespace Binder.fProgWeekEditLine
             this.Shown += new EventHandler(this.BfProgWeekEditLine_Shown);
 
             this.stCANIDInfo = stCANID;
-            // A null line, or device info without a current value, makes the dialog close.
+            // A null line, or device info without a current value, makes the dialog close as soon as it is shown.
             if ((strLine == null) || (string.IsNullOrEmpty(this.stCANIDInfo.strValue)))
             {   // Keine oder fehlerhafte Daten
-                this.FormClose();
+                this.Shown -= new EventHandler(this.BfProgWeekEditLine_Shown);   // no line to show
+                this.Load += delegate { this.FormClose(); };
+                return;
             }
 
             // The line is converted with the device's current value; stLine is the working copy

@@ -35,7 +35,7 @@ namespace GarnoNex.Tests
             ListView[] lv;
             fBMain f = TableTests.ShowWithTables(out lv);
             int i32Max = new BXMLOption().GetValue<int>(BXMLOption.enValue.i32StepsPerProgramMaxCount);
-            new BXMLOption().SetValue(BXMLOption.enValue.i32StepsPerProgramMaxCount, 1);
+            new BXMLOption().SetValue(BXMLOption.enValue.i32StepsPerProgramMaxCount, 2);
             try
             {
                 DoubleClick(f, lv[0], 0);
@@ -124,7 +124,7 @@ namespace GarnoNex.Tests
         /// <summary>
         /// File > Save's steps after its dialog, for the tables shown: the path of the saved Night.wpz.
         /// </summary>
-        private static string SaveNight(fBMain f, ListView[] lv)
+        private static string SaveNight(fBMain f, ListView[] lv, string strSaveDir = null)
         {
             BProgramWeek.stProgWeekInfos stpwi = Ui.Field<BProgramWeek.stProgWeekInfos>(f, "stProgInfos");
             string strDir = Data.NewTempDir();
@@ -134,7 +134,7 @@ namespace GarnoNex.Tests
             File.WriteAllText(stpwi.strPathLocalTemp[4], "[APTCOM_CONFIG]\r\nChambertype=KBF 240\r\nControllertype=MB2\r\nProgramController=True\r\n");
             stpwi.strPathLocalTemp[3] = Path.Combine(strDir, "Program.ini");
             File.WriteAllText(stpwi.strPathLocalTemp[3], "[Prog_Week]\r\nCANID_000=ID0x00010101\r\nCANID_001=ID0x00010201\r\nCANID_Tracks=ID0x00010301\r\n");
-            string strSaveDir = Path.Combine(Data.NewTempDir(), "R&D");
+            strSaveDir = strSaveDir ?? Path.Combine(Data.NewTempDir(), "R&D");
             Directory.CreateDirectory(strSaveDir);
 
             BProgramWeekFileIO fio = new BProgramWeekFileIO();
@@ -177,6 +177,13 @@ namespace GarnoNex.Tests
             string[][][] strOpened = BMainMethodes.ConvertListViewItems2StringArray(Ui.Field<ListView[]>(f, "lvParameter"));
             Assert.Equal(strTable[0], strOpened[0]);
             Assert.Equal(new[] { new[] { "1", "50.00", "Monday", "00:00:00", "Active", "", "", "" } }, strOpened[1]);
+
+            // saved again over the same file: the file holds the new steps
+            lv = Ui.Field<ListView[]>(f, "lvParameter");
+            lv[0].Items[0].SubItems[1].Text = "30.00";
+            SaveNight(f, lv, Path.GetDirectoryName(strFile));
+            Open(f, strFile);
+            Assert.Equal("30.00", Ui.Field<ListView[]>(f, "lvParameter")[0].Items[0].SubItems[1].Text);
             Exit(f);
         }
 
@@ -212,11 +219,13 @@ namespace GarnoNex.Tests
             string strWpg = BProgramWeekConverter.ConvertListViewTableArray2WpgFileText(stTemperature, new[] {
                 new[] { "1", "23.00", "Monday - Friday", "06:00:00", "Active", "On", "Off", "On" },
                 new[] { "2", "-10.50", "Daily", "23:59:58", "Inactive", "Off", "On", "On" },
-                new[] { "3", "0", "Sunday", "00:00:01", "Active" } });
+                new[] { "3", "0", "Sunday", "00:00:01", "Active" },
+                new[] { "4", "0", "Sunday", "00:00:02", "Active", "On", "", "" } });
             Assert.Equal("No.\tValue\tDay\tH:M:S\tActivity\t1|2|3\r\n" +
                 "0\t296.15\t8\t06000000\t1\t5\r\n" +
                 "1\t262.65\t7\t23595800\t0\t6\r\n" +
-                "2\t273.15\t6\t00000100\t1\t0\r\n", strWpg);
+                "2\t273.15\t6\t00000100\t1\t0\r\n" +
+                "3\t273.15\t6\t00000200\t1\t1\r\n", strWpg);
 
             Assert.Equal(new[] { "2", "-10.50", "Daily", "23:59:58", "Inactive", "Off", "On", "On" },
                 BProgramWeekConverter.ConvertStringProgLineFileLine2UserLine("1\t262.65\t7\t23595800\t0\t6".Split('\t'), stTemperature, true));

@@ -50,10 +50,26 @@ namespace GarnoNex.Tests
             Assert.Equal(new[] { "1", "60.00", "Daily", "12:00:00", "Active", "", "", "" }, Data.Cells(lvParameter[1].Items[0]));
             Assert.Equal(2, lvParameter[1].Items.Count);
 
+            lvParameter[0].Items.Insert(0, new ListViewItem("x"));
             string[][][] strTable = BMainMethodes.ConvertListViewItems2StringArray(lvParameter);
+            Assert.Equal(new[] { "1", "23.00", "Monday - Friday", "06:00:00", "Active", "On", "Off", "On" }, strTable[0][1]);
+            lvParameter[0].Items.RemoveAt(0);
+            strTable = BMainMethodes.ConvertListViewItems2StringArray(lvParameter);
             Assert.Equal(2, strTable[0].Length);
             Assert.Single(strTable[1]);
             Ui.Field<ToolStripMenuItem>(f, "tsmFileExit").PerformClick();
+        }
+
+        [Fact]
+        public void DialogsWithoutDataCloseWhenShown()
+        {
+            Binder.fListSelect.BfListSelect fList = new Binder.fListSelect.BfListSelect("Select program", null, new string[0], 0);
+            fList.ShowDialog();
+            Assert.False(fList.GetOK);
+
+            Binder.fProgWeekEditLine.BfProgWeekEditLine fEdit = new Binder.fProgWeekEditLine.BfProgWeekEditLine(null, Data.Parameter(0x00010101, "Temperature", "296.15", "233.15", "453.15", 1));
+            fEdit.ShowDialog();
+            Assert.False(fEdit.GetOK);
         }
     }
 }

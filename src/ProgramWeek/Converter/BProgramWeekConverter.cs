@@ -318,9 +318,9 @@ namespace Binder.ProgramWeek.Converter
       //************************************************************************
       private static bool[] TrackStringValueConvert(string strTrack, bool[] blTracks, int iTrackNo)
       {
-         // no input
+         // no input: the tracks set so far stay
          if (string.IsNullOrEmpty(strTrack) || (iTrackNo < 0))
-            return null;
+            return blTracks;
 
          // track is not initialized
          if (blTracks == null)

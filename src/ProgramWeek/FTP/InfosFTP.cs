@@ -254,7 +254,7 @@ namespace Binder.ProgramWeek.FTP
 				bool blProgramController;
 					bool blError= GetAPTCOMIniInfos(stFTP, out strPathTempLocalFileAPTCOMIni,out strChamberType, out blProgramController,  out strControllerType);
 					string strTempFolder= BFileIO.GetPathOfFile(strPathTempLocalFileAPTCOMIni);
-					bf.DeleteFolder(strPathTempLocalFileAPTCOMIni,true, false,false);
+					bf.DeleteFolder(strTempFolder,true, false,false);
 					if (blError)
 						{
 						return null;

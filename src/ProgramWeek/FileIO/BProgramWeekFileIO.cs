@@ -571,8 +571,9 @@ namespace Binder.ProgramWeek.FileIO
          if (!bf.CheckIfFileExists(strPathLocalTmpZip))
             return true;
 
-         // copy to destination
-         bf.CopyFile(strPathLocalTmpZip, strPathDest, null, true, false);
+         // copy to destination; the save dialog has asked before an existing file is replaced
+         if (bf.CopyFile(strPathLocalTmpZip, strPathDest, null, true, true))
+            return true;
 
          // remember last path
          if (bf.CheckIfDirectoryExists(strPathDest))
