@@ -145,7 +145,7 @@ namespace Binder.ZALRONORDirect {
 						case 2:
 						default:
 							strNameOrValue[i] = strNameAndValue[0].Trim();
-							strValue[i] = strNameAndValue[1].TrimEnd();
+							strValue[i] = strNameAndValue[1].Trim();
 							if(strNameAndValue[1].TrimStart().StartsWith(strPreludeCANID)) {
 								icount++;
 							}

@@ -61,6 +61,19 @@ namespace GarnoNex.Tests
             Assert.Equal(2, strCANIDInfos.Length);
             Assert.StartsWith("HexAdress=0x00010101\r\nVarType=float\r\n", strCANIDInfos[0]);
             Assert.Contains("\r\nLimitHigh=98\r\n", strCANIDInfos[1]);
+
+            // a space behind the equals sign
+            System.IO.File.WriteAllText(Chamber.AptcomIni, System.IO.File.ReadAllText(Chamber.AptcomIni).Replace("Humidity=ID", "Humidity= ID"));
+            try
+            {
+                Assert.Null(new BBCWDirect().GetAPTCOM3CfgFileInfos(strXPort.Value, out strLines, out strNames, out strValues, out strCANIDInfos));
+                Assert.Equal("ID0x00010201", strValues[5]);
+                Assert.Contains("\r\nLimitHigh=98\r\n", strCANIDInfos[1]);
+            }
+            finally
+            {
+                Chamber.Reset();
+            }
         }
 
         [Fact]
@@ -94,6 +107,25 @@ namespace GarnoNex.Tests
 
             Assert.True(new BTCPIPTCPLowLevel().MODBusSendReceive(ipe, new byte[] { 0x01, 0x03, 0x00, 0x10, 0x00, 0x01 }, out strSendHex, 5, out btReceive, out strReceiveHex, out strError));
             Assert.Equal("TCP/IP MODBus Timeout", strError);
+            peer.Wait();
+
+            // a ZALRONOR Direct answer whose length line comes in two pieces
+            peer = Task.Run(() =>
+            {
+                using (TcpClient tc = tl.AcceptTcpClient())
+                {
+                    NetworkStream ns = tc.GetStream();
+                    ns.Read(new byte[64], 0, 64);
+                    ns.Write(new byte[] { (byte)'1', (byte)'2' }, 0, 2);
+                    ns.Flush();
+                    System.Threading.Thread.Sleep(300);
+                    byte[] bt = System.Text.Encoding.ASCII.GetBytes("\r\nCANIDGetValue");
+                    ns.Write(bt, 0, bt.Length);
+                }
+            });
+            string strReceive;
+            Assert.False(new BTCPIPTCPLowLevel().ZALRONORDirectSendReceive("IP:127.000.000.001 Port:" + ipe.Port, "CANIDGetValue:ID0x00010101", out strReceive, out strError));
+            Assert.Equal("CANIDGetValue", strReceive);
             peer.Wait();
             tl.Stop();
         }

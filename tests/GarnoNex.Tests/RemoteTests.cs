@@ -186,6 +186,17 @@ namespace GarnoNex.Tests
             Assert.Equal(new[] { strChamber }, tcpip.GetZALRONORDirect);
             Assert.Matches("^IP:010.077.000.002 Port:10001 MAC:([0-9a-f]{2}:){5}[0-9a-f]{2}$", Assert.Single(tcpip.GetXPorts));
             Assert.Matches("^IP:010.077.000.002 Port:8000 MAC:([0-9a-f]{2}:){5}[0-9a-f]{2}$", Assert.Single(tcpip.GetWutCOMServer));
+
+            // one search instance used twice: its listener stopped by index, then a new broadcast that is answered
+            Binder.TCPIP.UDPLowLevel.BTCPIPUDPLowLevel udp = new Binder.TCPIP.UDPLowLevel.BTCPIPUDPLowLevel();
+            for (int i = 0; i < 2; i++)
+            {
+                System.Threading.Thread[] th = udp.UDPSendBroatcastAndReceiveAnswer(9001, "GetConfigDirect\r\n");
+                System.Threading.Thread.Sleep(1000);
+                udp.SetStopListener(0);
+                Assert.True(th[0].Join(5000));
+                Assert.StartsWith("010.077.000.002\t", Assert.Single(udp.GetReceiceStrings));
+            }
         }
     }
 }

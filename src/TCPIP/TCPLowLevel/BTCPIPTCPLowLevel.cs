@@ -240,7 +240,7 @@ namespace Binder.TCPIP.TCPLowLevel
                     }
                 }
             }
-            while (sbAll.Length < i32Length);
+            while (i32Length < 0 || sbAll.Length < i32Length);   // until the length line has come, then the whole message
 
             if (sbAll.Length <= 0)
             {

@@ -86,6 +86,7 @@ namespace Binder.TCPIP.UDPLowLevel
             List<Thread> Threads = new List<Thread>();
             
             UDPClientList = new List<UdpClient>();
+            quUDPReceive = Queue.Synchronized(new Queue());   // one queue for the listeners of all addresses
             
             //Get all network Cards expect LocalHost
             foreach (NetworkInterface NI in NetworkInterface.GetAllNetworkInterfaces()) // erst einmal alle Netzwerkkarten zusammensuchen.
@@ -97,11 +98,12 @@ namespace Binder.TCPIP.UDPLowLevel
                         && UAddress2Netrange.Address.Equals(IPAddress.Parse("127.0.0.1")) == false) // Ignore loopback Adresses
                     {
                         UdpClient UDPClient = new UdpClient(new IPEndPoint(UAddress2Netrange.Address, i32Port));
-                        UDPClientList.Add(UDPClient);
                         if (UDPSendBroadcast(ref UDPClient, i32Port, btSend) == false)
                         {
-                            break; // blockierender Aufruf ist failed. Nächste Netzwerkadresse.
+                            UDPClient.Close();
+                            continue; // blockierender Aufruf ist failed. Nächste Netzwerkadresse.
                         }
+                        UDPClientList.Add(UDPClient);   // at the index of its listener thread
                         Threads.Add(UDPListenerStart(ref UDPClient));
                     }
 	            }
@@ -118,7 +120,7 @@ namespace Binder.TCPIP.UDPLowLevel
 
             if (UDPClientList[num] != null)
             {
-                blStopUDPListener = true;
+                // closing the client ends its own listener; the others go on receiving
                 try
                 {
                     UDPClientList[num].Close();
@@ -159,8 +161,9 @@ namespace Binder.TCPIP.UDPLowLevel
             catch (Exception theException)
             {
                 strError = theException.Message + "\n\r" + theException.Source + "\n\r" + theException.StackTrace;
+                return false;
             }
-            return strError == null;
+            return true;
         }
         
         /// <summary>
@@ -169,7 +172,6 @@ namespace Binder.TCPIP.UDPLowLevel
         /// <param name="ob"></param>
         private void UDPListenerMethode(Object ob )
         {
-            quUDPReceive = new Queue();
 
             UdpClient udpcConnection = (UdpClient)ob;
             try

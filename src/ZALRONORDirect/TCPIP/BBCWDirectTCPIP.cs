@@ -116,11 +116,13 @@ namespace Binder.ZALRONORDirect.TCPIP {
             stZALRONORDirect.strLimitLow = BArrays.StringFindFirstStartsWith(strReceiced, true, enCANIDInfoKeys.LimitLow.ToString() + "=", true);
 			if(stZALRONORDirect.strLimitLow.StartsWith(BBCWDirect.strPreludeCANID)) {
 				stZALRONORDirect.strLimitLow = GetCANIDValueOnly(strCOMPort, stZALRONORDirect.strLimitLow, out strErrorMessage);
+				stZALRONORDirect.strErrorMessage = strErrorMessage;
 			}
             stZALRONORDirect.strLimitHigh = BArrays.StringFindFirstStartsWith(strReceiced, true, enCANIDInfoKeys.LimitHigh.ToString() + "=", true);
 			if(stZALRONORDirect.strLimitHigh.StartsWith(BBCWDirect.strPreludeCANID)) {
 				stZALRONORDirect.strLimitHigh = GetCANIDValueOnly(strCOMPort, stZALRONORDirect.strLimitHigh, out strErrorMessage);
 			}
+			stZALRONORDirect.strErrorMessage = stZALRONORDirect.strErrorMessage ?? strErrorMessage;
 			string strRW = BArrays.StringFindFirstStartsWith(strReceiced, true, enCANIDInfoKeys.ReadWrite.ToString() + "=", true).ToLower();
             stZALRONORDirect.enAccessRW = EnumStringAccessRW2Enum(strRW);
 			stZALRONORDirect.strDoku = BArrays.StringFindFirstStartsWith(strReceiced, true, enCANIDInfoKeys.Doku.ToString() + "=", true);
