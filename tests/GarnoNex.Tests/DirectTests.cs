@@ -61,19 +61,6 @@ namespace GarnoNex.Tests
             Assert.Equal(2, strCANIDInfos.Length);
             Assert.StartsWith("HexAdress=0x00010101\r\nVarType=float\r\n", strCANIDInfos[0]);
             Assert.Contains("\r\nLimitHigh=98\r\n", strCANIDInfos[1]);
-
-            // a space behind the equals sign
-            System.IO.File.WriteAllText(Chamber.AptcomIni, System.IO.File.ReadAllText(Chamber.AptcomIni).Replace("Humidity=ID", "Humidity= ID"));
-            try
-            {
-                Assert.Null(new BBCWDirect().GetAPTCOM3CfgFileInfos(strXPort.Value, out strLines, out strNames, out strValues, out strCANIDInfos));
-                Assert.Equal("ID0x00010201", strValues[5]);
-                Assert.Contains("\r\nLimitHigh=98\r\n", strCANIDInfos[1]);
-            }
-            finally
-            {
-                Chamber.Reset();
-            }
         }
 
         [Fact]

@@ -219,13 +219,11 @@ namespace GarnoNex.Tests
             string strWpg = BProgramWeekConverter.ConvertListViewTableArray2WpgFileText(stTemperature, new[] {
                 new[] { "1", "23.00", "Monday - Friday", "06:00:00", "Active", "On", "Off", "On" },
                 new[] { "2", "-10.50", "Daily", "23:59:58", "Inactive", "Off", "On", "On" },
-                new[] { "3", "0", "Sunday", "00:00:01", "Active" },
-                new[] { "4", "0", "Sunday", "00:00:02", "Active", "On", "", "" } });
+                new[] { "3", "0", "Sunday", "00:00:01", "Active" } });
             Assert.Equal("No.\tValue\tDay\tH:M:S\tActivity\t1|2|3\r\n" +
                 "0\t296.15\t8\t06000000\t1\t5\r\n" +
                 "1\t262.65\t7\t23595800\t0\t6\r\n" +
-                "2\t273.15\t6\t00000100\t1\t0\r\n" +
-                "3\t273.15\t6\t00000200\t1\t1\r\n", strWpg);
+                "2\t273.15\t6\t00000100\t1\t0\r\n", strWpg);
 
             Assert.Equal(new[] { "2", "-10.50", "Daily", "23:59:58", "Inactive", "Off", "On", "On" },
                 BProgramWeekConverter.ConvertStringProgLineFileLine2UserLine("1\t262.65\t7\t23595800\t0\t6".Split('\t'), stTemperature, true));

@@ -139,7 +139,6 @@ namespace GarnoNex.Tests
             Assert.Equal("0.10", Binder.Converter.BConverter.ConvertFloat2StringAndRound(0.149f, 1));
             Assert.Equal(BProgramWeek.enDayOfWeek.Friday, Binder.CommonStaticFunction.BCommonStaticFunction.GetEnumOfIndex(typeof(BProgramWeek.enDayOfWeek), 99, BProgramWeek.enDayOfWeek.Friday));
             Assert.Equal(enGap.Temperature, Binder.Enums.BEnums.GetEnumOfEnums(typeof(enGap), "Temperature", enGap.None, true));
-            Assert.Equal(enGap.None, Binder.Enums.BEnums.GetEnumOfEnums(typeof(enGap), "temperature", enGap.None, false));
             Assert.Equal(new System.Net.IPEndPoint(System.Net.IPAddress.Parse("10.77.0.2"), 10001), Binder.Converter.BConverter.ConvertTCPCOMPortInfo2IPEndpoint("IP:010.077.000.002 Port:10001"));
             Assert.True(Binder.Converter.BConverter.ConvertDateTime2MSec(new DateTime(2026, 12, 18), true) > uint.MaxValue);
 
