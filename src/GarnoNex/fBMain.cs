@@ -350,7 +350,7 @@ namespace GarnoNex
             try
             {
                 // get path to help
-                string path = BFileIO.PathCombine(BCommonStaticFunction.GetExePath, "Help");
+                string path = BFileIO.PathCombine(BCommonStaticFunction.GetExePath, BProgramWeek.strPathHelpPart);
 
                 // get pdf handbook
                 string[] strFile = new BFileIO().GetFilesOfPath(path, "APT-COM 3 WeekProgramEditor for ZALRONOR*.pdf");
@@ -702,14 +702,14 @@ namespace GarnoNex
 
             switch (strMessage)
             {
-                case "Reading device infos done and OK":
+                case BProgramWeek.strMessageDeviceInfosGetDoneOK:
                     stProgInfos = objBProgWeek.GetstProgInfos;
                     objBProgWeek.enDeviceConfigGetStatus = BProgramWeek.enDeviceConfigGetStat.GetDeviceInfoDone;
                     ProcessbarStop();
                     break;
 
-                case "The selected chamber has no program functionality":
-                case "Open program faild":
+                case BProgramWeek.strMessageDeviceInfosGetDoneNoProgContoller:
+                case BProgramWeek.strMessageFileOpenFaild:
                     MessageBox.Show(strMessage);
 
                     if (object.Equals(objBProgWeek.enRemoteProgGetStatus, BProgramWeek.enRemoteProgStat.GetProgramList))
@@ -728,7 +728,7 @@ namespace GarnoNex
                     ProcessbarStop();
                     break;
 
-                case "Reading device infos failed":
+                case BProgramWeek.strMessageDeviceInfosGetDoneFailed:
                     if (object.Equals(objBProgWeek.enRemoteProgGetStatus, BProgramWeek.enRemoteProgStat.GetProgramList))
                     {
                         objBProgWeek.enRemoteProgGetStatus = BProgramWeek.enRemoteProgStat.Off;
@@ -750,7 +750,7 @@ namespace GarnoNex
                     ProcessbarStart();
                     break;
 
-                case "Reading progam list done and OK":
+                case BProgramWeek.strMessageProgramGetProgramListDoneOK:
                     if (object.Equals(objBProgWeek.enRemoteProgGetStatus, BProgramWeek.enRemoteProgStat.GetProgramList))
                     {
                         objBProgWeek.enRemoteProgGetStatus = BProgramWeek.enRemoteProgStat.GetProgramListDone;
@@ -770,15 +770,15 @@ namespace GarnoNex
 
                     break;
 
-                case "New chamber selected":
+                case BProgramWeekFTP.strFTPNewServerSelected:
                     InvokeTssFTPServerSetText(this.stFTPDevice.strServer);
                     break;
 
-                case "Reading device infos ...":
+                case BProgramWeek.strMessageDeviceInfosGet:
                     ProcessbarStart();
                     break;
 
-                case "Open program done and OK":
+                case BProgramWeek.strMessageFileOpenOK:
                     ProcessbarStop();
                     break;
 

@@ -417,7 +417,7 @@ namespace Binder.ProgramWeek
             }
 
             //Check program is empty
-            if (strProgramList[iProgramNo].StartsWith("Empty Slot"))
+            if (strProgramList[iProgramNo].StartsWith(Binder.ProgramWeek.FTP.BProgramWeekFTP.strProgEmptyFTPSlot))
             {
                 Binder.MessageWindow.BMessageWindow fAWM = new Binder.MessageWindow.BMessageWindow();
                 fAWM.ShowWindowOKBottom("This program slot is empty, please selected another");                
@@ -437,7 +437,7 @@ namespace Binder.ProgramWeek
             for (int iParameter = 0; iParameter < stProgInfos.stCANIDInfoParameter.Length; iParameter++)
             {
                 //Copy File to Temp
-                string strCANIDFile = Binder.ZALRONORDirect.Converter.BBCWDirectConverter.CANIDInt32ToString(stProgInfos.stCANIDInfoParameter[iParameter].i32CANID) + ".wpg";
+                string strCANIDFile = Binder.ZALRONORDirect.Converter.BBCWDirectConverter.CANIDInt32ToString(stProgInfos.stCANIDInfoParameter[iParameter].i32CANID) + "." + strFileExtensionProgWeek;
                 new Binder.FileIO.BFileIO().CopyFile(Binder.FileIO.BFileIO.PathCombine(strPathLocalProgramDir, strCANIDFile), strTempRandomPath, true);
 
                 //Save path temp
@@ -523,7 +523,7 @@ namespace Binder.ProgramWeek
 
             //Check for slot overwrite [iProgramNo]
             string strProgramOld = strProgList[iProgramNo];
-            if (!strProgramOld.StartsWith("Empty Slot"))
+            if (!strProgramOld.StartsWith(Binder.ProgramWeek.FTP.BProgramWeekFTP.strProgEmptyFTPSlot))
             {
                 if (stProgInfo.strProgName != strProgramOld)
                 {

@@ -104,10 +104,10 @@ namespace Binder.ProgramWeek.FTP
 			{
 			if (string.IsNullOrEmpty(strProgName))
 				{
-				strProgName = "WeekProgram";
+				strProgName = BProgramWeek.strProgNameDefault;
 				}
 			BFileIO bfio = new BFileIO();
-			string strTempFile = BFileIO.PathCombine( BFileIO.GetTempPathRandom,"ProgName.txt");
+			string strTempFile = BFileIO.PathCombine( BFileIO.GetTempPathRandom,BProgramWeek.strFileProgName);
 			if (bfio.WriteTextFile(strTempFile, strProgName, false, true))
 				{
 				return null;
@@ -149,7 +149,7 @@ namespace Binder.ProgramWeek.FTP
 		public string[] ProgramListGet(BTCPIPFTP.stFTP stFTPDevice, string strPathFTPUser)
 				{
 				string[] strProgNames;
-				ThrowEventMessage("Reading progam list ...");
+				ThrowEventMessage(BProgramWeek.strMessageProgramGetProgramList);
 				//Kopieren der Programm Dateien am Klimagerät auf den PC
 				string strPathFTPProgsTemp= CopyProgramWeekDirAll2PCRandomTemp(stFTPDevice, strPathFTPUser);
 				if (!bf.CheckIfDirectoryExists(strPathFTPProgsTemp))
@@ -166,7 +166,7 @@ namespace Binder.ProgramWeek.FTP
 				for (int i= 0; i <strProgDirs.Length ; i++)
 					{
 					strProgNames[i]= GetEmptySlotWithNo(i);
-					string strProgNameTempFile= BFileIO.PathCombine( strProgDirs[i], "ProgName.txt");
+					string strProgNameTempFile= BFileIO.PathCombine( strProgDirs[i], BProgramWeek.strFileProgName);
 					if (bf.CheckIfFileExists(strProgNameTempFile))
 						{
 						strProgNames[i]= bf.ReadFileText(strProgNameTempFile, true);
@@ -174,7 +174,7 @@ namespace Binder.ProgramWeek.FTP
 							{
 							strProgNames[i]= GetEmptySlotWithNo(i);
 							}
-						strProgNames[i]= strProgNames[i].Trim();;
+						strProgNames[i]= strProgNames[i].Trim();
 						if (string.IsNullOrEmpty(strProgNames[i]))
 							{
 							strProgNames[i]= GetEmptySlotWithNo(i);
@@ -186,7 +186,7 @@ namespace Binder.ProgramWeek.FTP
 						}
 					}
 				bf.DeleteFolder(strPathFTPProgsTemp ,true, false, false);
-				ThrowEventMessage("Reading progam list done and OK");
+				ThrowEventMessage(BProgramWeek.strMessageProgramGetProgramListDoneOK);
 				return strProgNames;
 				}
 
@@ -213,7 +213,7 @@ namespace Binder.ProgramWeek.FTP
 
 		private string GetEmptySlotWithNo (int iNo)
 				{
-				return "Empty Slot "+ (iNo+1).ToString();
+				return strProgEmptyFTPSlot + " " + (iNo+1).ToString();
 				}
 
 		//wählt ein neues Klimagerät aus, oder lässt den gleichen wie bevor
@@ -281,13 +281,13 @@ namespace Binder.ProgramWeek.FTP
 						{
 						return true;
 						}
-					strChamberType = new BIniLowLevel().ReadValue(strPathTempLocalFileAPTCOMIni, "APTCOM_CONFIG","Chambertype" );
+					strChamberType = new BIniLowLevel().ReadValue(strPathTempLocalFileAPTCOMIni, BProgramWeek.strSectionAPTCOM_CONFIG, BProgramWeek.strKeyChamberType);
 					if (string.IsNullOrEmpty(strChamberType))
 						{
 						return true ;
 						}
-					strControllerType =  new BIniLowLevel().ReadValue(strPathTempLocalFileAPTCOMIni, "APTCOM_CONFIG","Controllertype" );
-					blProgramController = BConverter.ConvertString<bool> ( new BIniLowLevel().ReadValue(strPathTempLocalFileAPTCOMIni, "APTCOM_CONFIG","ProgramController" ));
+					strControllerType =  new BIniLowLevel().ReadValue(strPathTempLocalFileAPTCOMIni, BProgramWeek.strSectionAPTCOM_CONFIG, BProgramWeek.strKeyControllertype);
+					blProgramController = BConverter.ConvertString<bool> ( new BIniLowLevel().ReadValue(strPathTempLocalFileAPTCOMIni, BProgramWeek.strSectionAPTCOM_CONFIG, BProgramWeek.strKeyProgramController));
 				return false;
 				}
 
@@ -311,10 +311,10 @@ namespace Binder.ProgramWeek.FTP
 				st= BProgramWeek.stProgInfosDefault;
 				st.stCANIDInfoParameter = null;
 				st.stCANIDInfoTracks = BBCWDirect.stCANIDInfoNew();
-				GetAPTCOMIniInfos(stFTP, out st.strPathLocalTemp[4], out  st.strChamberTyp, out  st.blProgramController, out  st.strControllertype);
+				GetAPTCOMIniInfos(stFTP, out st.strPathLocalTemp[(int)BProgramWeek.enTempPath.APTCOM3Ini], out  st.strChamberTyp, out  st.blProgramController, out  st.strControllertype);
 				int [] i32CANIDs = null;
 				int iCANIDTracks= -1;
-				if (GetCANIDsWeekProg(stFTP, out i32CANIDs,out iCANIDTracks, out st.strPathLocalTemp[3]))
+				if (GetCANIDsWeekProg(stFTP, out i32CANIDs,out iCANIDTracks, out st.strPathLocalTemp[(int)BProgramWeek.enTempPath.ProgramIni]))
 					{
 					return true;
 					}
@@ -338,7 +338,7 @@ namespace Binder.ProgramWeek.FTP
 				{
 				i32CANIDsParameter = null;
 				i32CANIDTracks = -1;
-				strPathProgramIni= new BTCPIPFTP().FileDownload2SystemTmp(stFTP, strPathProgramIniPart+ strPathSepFTP + "Program.ini", true);
+				strPathProgramIni= new BTCPIPFTP().FileDownload2SystemTmp(stFTP, strPathProgramIniPart+ strPathSepFTP + BProgramWeek.strFileNameProgramIni, true);
 				if (string.IsNullOrEmpty(strPathProgramIni))
 					{
 					return true;

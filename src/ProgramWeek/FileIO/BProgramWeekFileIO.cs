@@ -92,7 +92,7 @@ namespace Binder.ProgramWeek.FileIO
             if (!string.IsNullOrEmpty(strParameterFile))
             {
                // convert 2D array
-               return BConverterStrings.ConvertStringTo2DStringArray(strParameterFile, "\r\n", "\t"); ;
+               return BConverterStrings.ConvertStringTo2DStringArray(strParameterFile, "\r\n", "\t");
             }
          }
          return null;
@@ -120,33 +120,33 @@ namespace Binder.ProgramWeek.FileIO
             pwi.strPathLocalFileUserZip = strPathLocal;
 
             // unzip
-            pwi.strPathLocalTemp[0] = new BProgramWeekFileIO().FileUnzip(pwi.strPathLocalFileUserZip);
-            if (!string.IsNullOrEmpty(pwi.strPathLocalTemp[0]))
+            pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped] = new BProgramWeekFileIO().FileUnzip(pwi.strPathLocalFileUserZip);
+            if (!string.IsNullOrEmpty(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped]))
             {
                // look for an APTCOM.INI
-               string strAPTCOMIni = BFileIO.PathCombine(pwi.strPathLocalTemp[0], "APTCOM.ini");
+               string strAPTCOMIni = BFileIO.PathCombine(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], BProgramWeek.strFileNameAPTCOMini);
                if (this.bf.CheckIfFileExists(strAPTCOMIni))
                {
                   // APTCOM.ini exists
-                  pwi.strPathLocalTemp[4] = strAPTCOMIni;
+                  pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.APTCOM3Ini] = strAPTCOMIni;
 
                   // chambertype
-                  pwi.strControllertype = new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[4], "APTCOM_CONFIG", "Controllertype");
+                  pwi.strControllertype = new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.APTCOM3Ini], BProgramWeek.strSectionAPTCOM_CONFIG, BProgramWeek.strKeyControllertype);
                   if (!string.IsNullOrEmpty(pwi.strControllertype))
                   {
                      // user programmable
-                     pwi.blProgramController = BConverter.ConvertString<bool>(new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[4], "APTCOM_CONFIG", "ProgramController"));
+                     pwi.blProgramController = BConverter.ConvertString<bool>(new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.APTCOM3Ini], BProgramWeek.strSectionAPTCOM_CONFIG, BProgramWeek.strKeyProgramController));
                      if (pwi.blProgramController)
                      {
                         // Chambertype
-                        pwi.strChamberTyp = new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[4], "APTCOM_CONFIG", "Chambertype");
+                        pwi.strChamberTyp = new BIniLowLevel().ReadValue(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.APTCOM3Ini], BProgramWeek.strSectionAPTCOM_CONFIG, BProgramWeek.strKeyChamberType);
                         if (!string.IsNullOrEmpty(pwi.strChamberTyp))
                         {
                            // Program.ini
-                           pwi.strPathLocalTemp[3] = System.IO.Path.Combine(pwi.strPathLocalTemp[0], "Program" + ".ini");
+                           pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.ProgramIni] = System.IO.Path.Combine(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], BProgramWeek.strFileNameProgramIni);
 
                            // CANIDs in Parameter
-                           int[] i32CANIDs = BProgramWeek.GetCANIDsParameter(pwi.strPathLocalTemp[3]);
+                           int[] i32CANIDs = BProgramWeek.GetCANIDsParameter(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.ProgramIni]);
                            if ((i32CANIDs != null) && (i32CANIDs.Length > 0))
                            {
                               // Setup empty ProgramWeekInfo Array
@@ -161,16 +161,16 @@ namespace Binder.ProgramWeek.FileIO
                               //*************************************************
                               // number of tracks / CANID for Tracks
                               pwi.stCANIDInfoTracks = BBCWDirect.stCANIDInfoNew();
-                              pwi.stCANIDInfoTracks.i32CANID = BProgramWeek.GetCANIDTracks(pwi.strPathLocalTemp[3]);
+                              pwi.stCANIDInfoTracks.i32CANID = BProgramWeek.GetCANIDTracks(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.ProgramIni]);
 
                               //*************************************************
                               // CANIDH_Infos.ini file
-                              pwi.strPathLocalTemp[2] = BFileIO.PathCombine(pwi.strPathLocalTemp[0], strFileCANIDH_InfosIni);
-                              if (!GetCANDInfos(pwi.strPathLocalTemp[2], ref pwi.stCANIDInfoParameter, ref pwi.stCANIDInfoTracks))
+                              pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni] = BFileIO.PathCombine(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], strFileCANIDH_InfosIni);
+                              if (!GetCANDInfos(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni], ref pwi.stCANIDInfoParameter, ref pwi.stCANIDInfoTracks))
                               {
                                  // infos not included
                                  // find Files of path
-                                 string[] strFiles = bf.GetFilesOfPath(pwi.strPathLocalTemp[0], "*.wpg");
+                                 string[] strFiles = bf.GetFilesOfPath(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], "*." + BProgramWeek.strFileExtensionProgWeek);
                                  if ((strFiles != null) && (strFiles.Length == pwi.stCANIDInfoParameter.Length))
                                  {
                                     pwi.strPathLocalTempWPGFiles = new string[pwi.stCANIDInfoParameter.Length];
@@ -194,9 +194,9 @@ namespace Binder.ProgramWeek.FileIO
                                     {
                                        //************************************************
                                        // read program name
-                                       pwi.strProgName = GetProgName(pwi.strPathLocalTemp[0]);
+                                       pwi.strProgName = GetProgName(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped]);
                                        if (string.IsNullOrEmpty(pwi.strProgName))
-                                          pwi.strProgName = "WeekProgram";
+                                          pwi.strProgName = BProgramWeek.strProgNameDefault;
 
                                        //************************************************
                                        // get first programming line from all values
@@ -204,7 +204,7 @@ namespace Binder.ProgramWeek.FileIO
 
                                        //************************************************
                                        // DATA valid
-                                       ThrowEventMessage("Open program done and OK");
+                                       ThrowEventMessage(BProgramWeek.strMessageFileOpenOK);
                                        return pwi;
                                     }
                                  }
@@ -218,7 +218,7 @@ namespace Binder.ProgramWeek.FileIO
          }
 
          // there is some wrong :(
-         ThrowEventMessage("Open program faild");
+         ThrowEventMessage(BProgramWeek.strMessageFileOpenFaild);
          new BLogFile().LogEvents("Open program faild " + strPathLocal);
          return BProgramWeek.stProgInfosDefault;
       }
@@ -276,7 +276,7 @@ namespace Binder.ProgramWeek.FileIO
       //************************************************************************
       private string GetProgName(string strPathLocal)
       {
-         string[] strProgName = this.bf.GetFilesOfPath(strPathLocal, "ProgName.txt");
+         string[] strProgName = this.bf.GetFilesOfPath(strPathLocal, BProgramWeek.strFileProgName);
          if(strProgName == null)
             return null;
 
@@ -432,27 +432,27 @@ namespace Binder.ProgramWeek.FileIO
       {
          // create a temp dir
          BFileIO bf = new BFileIO();
-         stpwi.strPathLocalTemp[0] = System.IO.Path.Combine(BFileIO.GetTempPathRandom, stpwi.strProgName);
-         if (bf.CreateDirectory(stpwi.strPathLocalTemp[0], true, true) == null)
+         stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped] = System.IO.Path.Combine(BFileIO.GetTempPathRandom, stpwi.strProgName);
+         if (bf.CreateDirectory(stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], true, true) == null)
             return null;
 
          // copy all files in the temp path
-         bf.CopyFile(stpwi.strPathLocalTemp[2], stpwi.strPathLocalTemp[0], true);
-         bf.CopyFile(stpwi.strPathLocalTemp[4], stpwi.strPathLocalTemp[0], true);
-         bf.CopyFile(stpwi.strPathLocalTemp[3], stpwi.strPathLocalTemp[0], true);
+         bf.CopyFile(stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni], stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], true);
+         bf.CopyFile(stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.APTCOM3Ini], stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], true);
+         bf.CopyFile(stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.ProgramIni], stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], true);
 
          // ProgName.txt
-         if (bf.WriteTextFile(BFileIO.PathCombine(stpwi.strPathLocalTemp[0], "ProgName.txt"), stpwi.strProgName, false, true))
+         if (bf.WriteTextFile(BFileIO.PathCombine(stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], BProgramWeek.strFileProgName), stpwi.strProgName, false, true))
             return null;
 
          // write parameter files
-         stpwi.strPathLocalTempWPGFiles = WriteWpgFiles(stpwi, strTable, stpwi.strPathLocalTemp[0]);
+         stpwi.strPathLocalTempWPGFiles = WriteWpgFiles(stpwi, strTable, stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped]);
 
          // zip
-         stpwi.strPathLocalTemp[1] = BFileIO.PathCombine(BFileIO.GetTempPathRandom, stpwi.strProgName + "." + BProgramWeekFileIO.strFileExtensionProgWeekZip);
-         new Binder.SevenZip.BSevenZip().ZipBuildOfDirectory(stpwi.strPathLocalTemp[0], stpwi.strPathLocalTemp[1]);
+         stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip] = BFileIO.PathCombine(BFileIO.GetTempPathRandom, stpwi.strProgName + "." + BProgramWeekFileIO.strFileExtensionProgWeekZip);
+         new Binder.SevenZip.BSevenZip().ZipBuildOfDirectory(stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip]);
 
-         return stpwi.strPathLocalTemp[1];
+         return stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip];
       }
 
       //************************************************************************
@@ -501,7 +501,7 @@ namespace Binder.ProgramWeek.FileIO
       //************************************************************************
       public string ConvertCANID2FileNameWpg(int i32CANID)
       {
-         return BBCWDirectConverter.CANIDInt32ToString(i32CANID) + ".wpg";
+         return BBCWDirectConverter.CANIDInt32ToString(i32CANID) + "." + BProgramWeek.strFileExtensionProgWeek;
       }
 
       //************************************************************************
