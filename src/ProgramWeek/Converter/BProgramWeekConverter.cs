@@ -21,7 +21,7 @@ namespace Binder.ProgramWeek.Converter
 
       private const string strCRLF = "\r\n";
       private const char chTAB = '\t';
-      private readonly static string strTAB = '\t'.ToString();
+      private readonly static string strTAB = chTAB.ToString();
 
       public const string strTile = " - ";
       public const string strUnderline = "_";
@@ -132,12 +132,12 @@ namespace Binder.ProgramWeek.Converter
             switch (i)
             {
                // No
-               case 0:
+               case (int)BProgramWeek.enColumn.Number:
                   strUserLine[i] = (BConverter.ConvertString<int>(strLine[i], 0) + 1).ToString();
                   break;
 
                // Value
-               case 1:
+               case (int)BProgramWeek.enColumn.Value:
                   strUserLine[i] = strLine[i];
 
                   // user percantage value
@@ -148,36 +148,36 @@ namespace Binder.ProgramWeek.Converter
                   break;
 
                // Days of week
-               case 2:
+               case (int)BProgramWeek.enColumn.Weekday:
                   Enum enDay = ConvertDayOfWeekI32String2Enum(strLine[i]);
                   strUserLine[i] = ConvertDayOfWeekToUserString(enDay);
                   break;
 
                // time of day
-               case 3:
+               case (int)BProgramWeek.enColumn.Time:
                   strUserLine[i] = BConverterTimeAndDate.ConvertTimeStringForFiles2String24h(strLine[i], false);
                   break;
 
                // active
-               case 4:
+               case (int)BProgramWeek.enColumn.Active:
                   strUserLine[i] = ConvertActive2String(BConverter.ConvertString<bool>(strLine[i]));
                   break;
 
                // tracks
-               case 5:
+               case (int)BProgramWeek.enColumn.T1:
                   if (blTrackInclude)
                   {
                      uint ui32Pow = BConverter.ConvertString<ushort>(strLine[i], 0);
                      bool b = ((ui32Pow & (1 << 0)) > 0);
-                     strUserLine[5] = ConvertTrack2String(b);
+                     strUserLine[(int)BProgramWeek.enColumn.T1] = ConvertTrack2String(b);
 
                      // Track 2
                      b = ((ui32Pow & (1 << 1)) > 0);
-                     strUserLine[6] = ConvertTrack2String(b);
+                     strUserLine[(int)BProgramWeek.enColumn.T2] = ConvertTrack2String(b);
 
                      // Track 3
                      b = ((ui32Pow & (1 << 2)) > 0);
-                     strUserLine[7] = ConvertTrack2String(b);
+                     strUserLine[(int)BProgramWeek.enColumn.T3] = ConvertTrack2String(b);
                   }
                   break;
 
@@ -241,8 +241,7 @@ namespace Binder.ProgramWeek.Converter
          else
          {
             // track 1 - 3
-            int i32Pow = 0;
-            i32Pow = (4 * Convert.ToInt32(st.blTracks[2])) + (2 * Convert.ToInt32(st.blTracks[1])) + Convert.ToInt32(st.blTracks[0]);
+            int i32Pow = (4 * Convert.ToInt32(st.blTracks[2])) + (2 * Convert.ToInt32(st.blTracks[1])) + Convert.ToInt32(st.blTracks[0]);
             sbLine = sbLine.Append(i32Pow.ToString());
          }
 
@@ -363,13 +362,13 @@ namespace Binder.ProgramWeek.Converter
             switch (i)
             {
                // temp No
-               case 0:
-                  st.i32No = BConverter.ConvertString<int>(strLine[i], -1);
-                  blError = (st.i32No <= -1);
+               case (int)BProgramWeek.enColumn.Number:
+                  st.i32No = BConverter.ConvertString<int>(strLine[i], iError);
+                  blError = (st.i32No <= iError);
                   break;
 
                // Value
-               case 1:
+               case (int)BProgramWeek.enColumn.Value:
                   // uses stdValue
                   if (string.IsNullOrEmpty(strLine[i]))
                   {
@@ -382,30 +381,30 @@ namespace Binder.ProgramWeek.Converter
                   break;
 
                // Days of week
-               case 2:
+               case (int)BProgramWeek.enColumn.Weekday:
                   st.enDayOfWeek = ConvertDayOfWeekUserString2Enum(strLine[i], BProgramWeek.enDayOfWeek.Monday);
                   break;
 
                // time of day
-               case 3:
+               case (int)BProgramWeek.enColumn.Time:
                   st.dtTimeOfDay = BConverterTimeAndDate.ConvertTimeString24h2DateTime(strLine[i], new DateTime(0));
                   break;
 
                // active
-               case 4:
+               case (int)BProgramWeek.enColumn.Active:
                   st.blActive = ConvertActiveString2Bool(strLine[i]);
                   break;
 
-               case 5:
-                  st.blTracks = TrackStringValueConvert(strLine[i], st.blTracks, 0); 
+               case (int)BProgramWeek.enColumn.T1:
+                  st.blTracks = TrackStringValueConvert(strLine[i], st.blTracks, (int)BProgramWeek.enTrackNo.T1);
                   break;
 
-               case 6:
-                  st.blTracks = TrackStringValueConvert(strLine[i], st.blTracks, 1); 
+               case (int)BProgramWeek.enColumn.T2:
+                  st.blTracks = TrackStringValueConvert(strLine[i], st.blTracks, (int)BProgramWeek.enTrackNo.T2);
                   break;
 
-               case 7:
-                  st.blTracks = TrackStringValueConvert(strLine[i], st.blTracks, 2); 
+               case (int)BProgramWeek.enColumn.T3:
+                  st.blTracks = TrackStringValueConvert(strLine[i], st.blTracks, (int)BProgramWeek.enTrackNo.T3);
                   break;
 
                default:
@@ -416,7 +415,7 @@ namespace Binder.ProgramWeek.Converter
             // no valid line!
             if (blError)
             {
-               st.i32No = -1;
+               st.i32No = iError;
                return st;
             }
          }
