@@ -467,7 +467,7 @@ namespace Binder.Arrays
 
 		public static string[] StringRemoveNullsInArray(string[] strArray, bool blRemoveEmptyStrings, bool blTrim)
 		{
-			return StringRemoveValueInArray(strArray, null, blRemoveEmptyStrings, blTrim); ;
+			return StringRemoveValueInArray(strArray, null, blRemoveEmptyStrings, blTrim);
 		}
 
 		#region "StringPartFindInStringArray"

@@ -259,12 +259,12 @@ namespace GarnoNex
             }
 
             // get ChamberTyp from ini server file
-            string strT = new BProgramWeekFTP().GetAPTCOMIniInfos(stFTPDevice, BProgramWeekFTP.enAPTCOMIniInfos.ChamberType);
-            if (string.IsNullOrEmpty(strT) || string.IsNullOrEmpty(stProgInfos.strChamberTyp))
+            string strChamberType = new BProgramWeekFTP().GetAPTCOMIniInfos(stFTPDevice, BProgramWeekFTP.enAPTCOMIniInfos.ChamberType);
+            if (string.IsNullOrEmpty(strChamberType) || string.IsNullOrEmpty(stProgInfos.strChamberTyp))
             {
                 return;
             }
-            if (!string.Equals(strT, stProgInfos.strChamberTyp))
+            if (!string.Equals(strChamberType, stProgInfos.strChamberTyp))
             {
                 MessageBox.Show("Selected Chamber must be of type : " + stProgInfos.strChamberTyp);
                 return;
@@ -614,10 +614,9 @@ namespace GarnoNex
                 return;
             }
 
-            for (int i = 0; i < cms.Items.Count; )
+            for (int i = 0; i < cms.Items.Count; i++)
             {
                 cms.Items[i].Enabled = false;
-                i++;
             }
 
             return;
@@ -671,7 +670,7 @@ namespace GarnoNex
                 return;
             }
  
-            for (int i = 0; i < (lv.Items.Count - 1); )
+            for (int i = 0; i < (lv.Items.Count - 1); i++)
             {
                 try
                 {
@@ -681,7 +680,6 @@ namespace GarnoNex
                 catch
                 {
                 }
-                i++;
             }
 
             return;

@@ -631,8 +631,8 @@ namespace Binder.ProgramWeek
             //Save CANIDH_InfosIni.ini in temporay dir
             stpwi.strPathLocalTemp[(int)enTempPath.CANIDH_InfosIni] = new Binder.ProgramWeek.FileIO.BProgramWeekFileIO().ProgInfoStrut2CANIDH_InfosIni(stpwi);
 
-            //Create WTZ File
-            stpwi.strPathLocalTemp[(int)enTempPath.Zip] = new Binder.ProgramWeek.FileIO.BProgramWeekFileIO().BuildZipWtz(stpwi, strTable);
+            //Create WPZ File
+            stpwi.strPathLocalTemp[(int)enTempPath.Zip] = new Binder.ProgramWeek.FileIO.BProgramWeekFileIO().BuildZipWpz(stpwi, strTable);
 
             //Save file to PC
             return new Binder.ProgramWeek.FileIO.BProgramWeekFileIO().FileSave(stpwi.strPathLocalTemp[(int)enTempPath.Zip], stpwi.strPathLocalUserZip);

@@ -68,7 +68,7 @@ namespace Binder.SevenZip
 		public bool ZipGetFilesWithFullPath(string strPathZipFile, string strPathDestination, out string[] strPathLocalZipFiles)
 		{
 			strPathLocalZipFiles = null;
-			string strTempDirBuild = BFileIO.GetTempPathOfSystem + DateTime.Now.Ticks; ;
+			string strTempDirBuild = BFileIO.GetTempPathOfSystem + DateTime.Now.Ticks;
 			BFileIO mfIO = new BFileIO();
 			try
 			{

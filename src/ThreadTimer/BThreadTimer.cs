@@ -50,7 +50,7 @@ namespace Binder.ThreadTimer
 			if (!blDispose)
 			{
 				blDispose = true;
-				try { if (tTimer != null) { tTimer.Change((int)10, Timeout.Infinite); } }
+				try { if (tTimer != null) { tTimer.Change(10, Timeout.Infinite); } }
 				catch { }
 			}
 		}

@@ -139,7 +139,7 @@ namespace GarnoNex.Tests
 
             BProgramWeekFileIO fio = new BProgramWeekFileIO();
             stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni] = fio.ProgInfoStrut2CANIDH_InfosIni(stpwi);
-            stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip] = fio.BuildZipWtz(stpwi, BMainMethodes.ConvertListViewItems2StringArray(lv));
+            stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip] = fio.BuildZipWpz(stpwi, BMainMethodes.ConvertListViewItems2StringArray(lv));
             Assert.False(fio.FileSave(stpwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.Zip], strSaveDir));
             Assert.Equal(strSaveDir, new BXMLOption().GetValue<string>(BXMLOption.enValue.strPathProgPCLastUsed));
             return Path.Combine(strSaveDir, "Night.wpz");

@@ -4,7 +4,7 @@ namespace Binder.Converter.Binary {
   public static class BConverterBinary {
     private const  string strBinMarker   = "0b";
     public static bool[] ConvertUInt16ToBoolArray(UInt16 ui16Value) {
-      bool[] blArr = new bool[(byte)16];
+      bool[] blArr = new bool[16];
       UInt16 ui16Offset = 0x0001;
       for(int i = 0; i < blArr.Length; i++) {
         UInt16 ui16Temp = (UInt16)(ui16Value & ui16Offset);

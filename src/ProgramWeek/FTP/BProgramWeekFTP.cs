@@ -233,16 +233,16 @@ namespace Binder.ProgramWeek.FTP
 		
 		private bool SelectedDeviceDialog(ref BTCPIPFTP.stFTP stFTP)
 						{
-						BfDeviceSelect bf= new BfDeviceSelect(stFTP.strServer);
-					bf.SetIPBevor = stFTP.strServer;
-						bf.ShowDialog();
+						BfDeviceSelect frmDeviceSelect= new BfDeviceSelect(stFTP.strServer);
+					frmDeviceSelect.SetIPBevor = stFTP.strServer;
+						frmDeviceSelect.ShowDialog();
 						//OK oder Cancel gedrückt
-						stFTP.blNewSelected  = bf.GetOK;
-						if (!bf.GetOK)
+						stFTP.blNewSelected  = frmDeviceSelect.GetOK;
+						if (!frmDeviceSelect.GetOK)
 							{
 							return false; 
 							}
-						stFTP.strServer= bf.GetIPOnly;
+						stFTP.strServer= frmDeviceSelect.GetIPOnly;
 						ThrowEventMessage(strFTPNewServerSelected);
 					 
 						return false;

@@ -166,7 +166,7 @@ namespace Binder.ProgramWeek.FileIO
                               //*************************************************
                               // CANIDH_Infos.ini file
                               pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni] = BFileIO.PathCombine(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.UnZiped], strFileCANIDH_InfosIni);
-                              if (!GetCANDInfos(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni], ref pwi.stCANIDInfoParameter, ref pwi.stCANIDInfoTracks))
+                              if (!GetCANIDInfos(pwi.strPathLocalTemp[(int)BProgramWeek.enTempPath.CANIDH_InfosIni], ref pwi.stCANIDInfoParameter, ref pwi.stCANIDInfoTracks))
                               {
                                  // infos not included
                                  // find Files of path
@@ -225,14 +225,14 @@ namespace Binder.ProgramWeek.FileIO
 
       //************************************************************************
       /// <summary>
-      /// GetCANDInfos
+      /// GetCANIDInfos
       /// </summary>
       /// <param name="strPathCANIDH_InfosIni"></param>
       /// <param name="stCANIDInfoParameter"></param>
       /// <param name="stCANIDInfoTracks"></param>
       /// <returns></returns>
       //************************************************************************
-      private bool GetCANDInfos(string strPathCANIDH_InfosIni, ref BBCWDirect.stCANIDInfo[] stCANIDInfoParameter, ref BBCWDirect.stCANIDInfo stCANIDInfoTracks)
+      private bool GetCANIDInfos(string strPathCANIDH_InfosIni, ref BBCWDirect.stCANIDInfo[] stCANIDInfoParameter, ref BBCWDirect.stCANIDInfo stCANIDInfoTracks)
       {
          if (stCANIDInfoParameter == null)
             return true;
@@ -422,13 +422,13 @@ namespace Binder.ProgramWeek.FileIO
 
       //************************************************************************
       /// <summary>
-      /// BuildZipWtz
+      /// BuildZipWpz
       /// </summary>
       /// <param name="stpwi"></param>
       /// <param name="strTable"></param>
       /// <returns></returns>
       //************************************************************************
-      public string BuildZipWtz(BProgramWeek.stProgWeekInfos stpwi, string[][][] strTable)
+      public string BuildZipWpz(BProgramWeek.stProgWeekInfos stpwi, string[][][] strTable)
       {
          // create a temp dir
          BFileIO bf = new BFileIO();
@@ -524,7 +524,6 @@ namespace Binder.ProgramWeek.FileIO
             strProgName = xmlOption.GetValue<string>(BXMLOption.enValue.strProgNameDefault);
 
          // message window
-         strPathFileDest = null;
          strPathFileDest = new BFileIOForms().FileSaveWindow("Save Week Program", strPath, strProgName, strFileExtensionProgWeekZip, "Week Program File", "*." + strFileExtensionProgWeekZip);
          if (string.IsNullOrEmpty(strPathFileDest))
             return null;
