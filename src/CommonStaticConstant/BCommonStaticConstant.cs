@@ -19,9 +19,9 @@ namespace Binder.CommonStaticConstant
         {
             get
             {
-                string r = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-                if (r == null) return null;
-                return r.Replace(@"file:\",string.Empty).Replace("file:", string.Empty);
+                string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                if (strPath == null) return null;
+                return strPath.Replace(@"file:\",string.Empty).Replace("file:", string.Empty);
             }
 
         }

@@ -797,9 +797,9 @@ namespace GarnoNex
         private void ProcessbarStop()
         {
             i32StatusBarRunningCounter--;
-            if (i32StatusBarRunningCounter < 0)
+            if (i32StatusBarRunningCounter < i32StatusBarRunningCounterOff)
             {
-                i32StatusBarRunningCounter = 0;
+                i32StatusBarRunningCounter = i32StatusBarRunningCounterOff;
             }
 
             return;
@@ -816,7 +816,7 @@ namespace GarnoNex
 
                 bttimerProcessBar.Stop();
 
-                if (i32StatusBarRunningCounter > 0)
+                if (i32StatusBarRunningCounter > i32StatusBarRunningCounterOff)
                 {
                     ProcessbarAddOneStep();
                 }

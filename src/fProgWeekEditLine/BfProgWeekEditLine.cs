@@ -254,7 +254,7 @@ namespace Binder.fProgWeekEditLine
 
             // The display text is turned back into the enum name; if it matches no name, Monday is
             // used.
-            this.stLine.enDayOfWeek = (Binder.ProgramWeek.BProgramWeek.enDayOfWeek)Binder.Enums.BEnums.GetEnumOfEnums(typeof(Binder.ProgramWeek.BProgramWeek.enDayOfWeek), this.cbWeekday.Text.Replace(" - ","_"), Binder.ProgramWeek.BProgramWeek.enDayOfWeek.Monday, true);
+            this.stLine.enDayOfWeek = Binder.Enums.BEnums.GetEnumOfEnums(typeof(Binder.ProgramWeek.BProgramWeek.enDayOfWeek), this.cbWeekday.Text.Replace(" - ","_"), Binder.ProgramWeek.BProgramWeek.enDayOfWeek.Monday, true);
 
             this.stLine.dtTimeOfDay = this.TimeComboBox2DateTime();
 

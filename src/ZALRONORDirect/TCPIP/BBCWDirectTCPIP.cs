@@ -95,7 +95,7 @@ namespace Binder.ZALRONORDirect.TCPIP {
 		public bool GetCANIDIDConfigStringRAW(string strCOMPort, string strCANIDHex, out string strReceive, out string strErrorMessage) {
 			strReceive = null;
 			strErrorMessage = null;
-			string strCommand = enCommands.ZALRONORDirectGetCANIDInfo.ToString() + ":" + strCANIDHex + "\r\n";
+			string strCommand = enCommands.ZALRONORDirectGetCANIDInfo.ToString() + ":" + strCANIDHex + BBCWDirect.strCRLF;
 			return new BTCPIPTCPLowLevel().ZALRONORDirectSendReceive(strCOMPort, strCommand, out strReceive, out strErrorMessage);
 		}
         private BBCWDirect.stCANIDInfo GetCANIDConfigString(string strCOMPort, string strCANIDHex) {
@@ -148,7 +148,7 @@ namespace Binder.ZALRONORDirect.TCPIP {
 		}
 		private string GetCANIDValueOnly(string strCOMPort, string strCANIDHex, out string strErrorMessage) {
 			strErrorMessage = null;
-			string strCommand = enCommands.CANIDGetValue.ToString() + ":" + strCANIDHex.Replace(BBCWDirect.strPreludeCANID, String.Empty) + "\r\n";
+			string strCommand = enCommands.CANIDGetValue.ToString() + ":" + strCANIDHex.Replace(BBCWDirect.strPreludeCANID, String.Empty) + BBCWDirect.strCRLF;
 			string strReceived = null;
 			if(new BTCPIPTCPLowLevel().ZALRONORDirectSendReceive(strCOMPort, strCommand, out strReceived, out strErrorMessage)) {
 				return null;
@@ -169,7 +169,7 @@ namespace Binder.ZALRONORDirect.TCPIP {
 			if(String.IsNullOrEmpty(strCOMPort)) { 
 				return "COM Port or CANID incorrect";
 			}
-			strCommand = strKommando + ":" + "dummy" + "\r\n";
+			strCommand = strKommando + ":" + "dummy" + BBCWDirect.strCRLF;
 			if(new BTCPIPTCPLowLevel().ZALRONORDirectSendReceive(strCOMPort, strCommand, out strReceived, out strError)) {
 				return strError;
 			}
@@ -213,9 +213,9 @@ namespace Binder.ZALRONORDirect.TCPIP {
 			}
 			string strCommand = null;
 			if(Enum.Equals(enCommand, enCommands.CANIDWriteValue)) {
-				strCommand = enCommand.ToString() + ":" + strCANIDHex.Replace(BBCWDirect.strPreludeCANID, String.Empty) + ":" + strWriteValue_NullIfRead + "\r\n";
+				strCommand = enCommand.ToString() + ":" + strCANIDHex.Replace(BBCWDirect.strPreludeCANID, String.Empty) + ":" + strWriteValue_NullIfRead + BBCWDirect.strCRLF;
 			} else {
-				strCommand = enCommand.ToString() + ":" + strCANIDHex.Replace(BBCWDirect.strPreludeCANID, String.Empty) + "\r\n";
+				strCommand = enCommand.ToString() + ":" + strCANIDHex.Replace(BBCWDirect.strPreludeCANID, String.Empty) + BBCWDirect.strCRLF;
 			}
 			string strReceived = null;
 			if(new BTCPIPTCPLowLevel().ZALRONORDirectSendReceive(strCOMPort, strCommand, out strReceived, out stZALRONORDirect.strErrorMessage)) {
@@ -273,7 +273,7 @@ namespace Binder.ZALRONORDirect.TCPIP {
             try {
                 for(int i = 0; i < iPorts.Length; i++) {
                     BTCPIPUDPLowLevel ip = new BTCPIPUDPLowLevel();
-                    Thread[] thrd = ip.UDPSendBroatcastAndReceiveAnswer(iPorts[i], strMessage[i] + "\r\n");
+                    Thread[] thrd = ip.UDPSendBroatcastAndReceiveAnswer(iPorts[i], strMessage[i] + BBCWDirect.strCRLF);
                     Thread.Sleep(iThreadInitTimeMS[i]);
                     for(int j = 0; j < thrd.Length; j++) {
                         for(int x = 0; x < 1000; x++) {
