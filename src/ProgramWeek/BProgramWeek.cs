@@ -437,7 +437,7 @@ namespace Binder.ProgramWeek
             for (int iParameter = 0; iParameter < stProgInfos.stCANIDInfoParameter.Length; iParameter++)
             {
                 //Copy File to Temp
-                string strCANIDFile = Binder.ZALRONORDirect.Converter.BBCWDirectConverter.CANIDInt32ToString(stProgInfos.stCANIDInfoParameter[iParameter].i32CANID) + "." + strFileExtensionProgWeek;
+                string strCANIDFile = new Binder.ProgramWeek.FileIO.BProgramWeekFileIO().ConvertCANID2FileNameWpg(stProgInfos.stCANIDInfoParameter[iParameter].i32CANID);
                 new Binder.FileIO.BFileIO().CopyFile(Binder.FileIO.BFileIO.PathCombine(strPathLocalProgramDir, strCANIDFile), strTempRandomPath, true);
 
                 //Save path temp

@@ -219,7 +219,7 @@ namespace Binder.ProgramWeek.FileIO
 
          // there is some wrong :(
          ThrowEventMessage(BProgramWeek.strMessageFileOpenFaild);
-         new BLogFile().LogEvents("Open program faild " + strPathLocal);
+         new BLogFile().LogEvents(BProgramWeek.strMessageFileOpenFaild + " " + strPathLocal);
          return BProgramWeek.stProgInfosDefault;
       }
 
